@@ -1,0 +1,13 @@
+#pragma warning disable 1591
+
+namespace FacebookAdapter {
+	
+	
+	/// <summary>Fallback empty resource definition.</summary>
+	public class Resource : global::_Microsoft.Android.Resource.Designer.Resource {
+		
+		public Resource() {
+		}
+	}
+}
+#pragma warning restore 1591

@@ -1,0 +1,5 @@
+namespace mauiNET8PsychicMiniGames;
+
+public partial class ActivitySentience : ContentPage
+{
+}

@@ -1,0 +1,10 @@
+namespace mauiNET8PsychicMiniGames
+{
+	public partial class AppShell : Shell
+	{
+		public AppShell()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using Microsoft.Maui.Controls;
+using Com.Google.Android.Gms.Ads;
+
+namespace mauiNET8PsychicMiniGames
+{
+	// The BannerAd View
+	public class BannerAd : ContentView
+	{
+		// Bindable properties defaid to allow setting the unit identifier in XAML
+
+		/// <summary>
+		/// The Unit Identifier
+		/// </summary>
+		public static readonly BindableProperty AdUnitIdProperty =
+			BindableProperty.Create("AdUnitId", typeof(string), typeof(BannerAd), defaultValue: null, defaultBindingMode: BindingMode.TwoWay);
+
+		/// <summary>
+		/// Bound TwoWay, with a default of null.
+		/// </summary>
+		public string AdUnitId
+		{
+			get { return (string)GetValue(AdUnitIdProperty); }
+			set { SetValue(AdUnitIdProperty, value); }
+		}
+
+
+	}
+}

@@ -1,0 +1,65 @@
+using Android.Content;
+using Android.OS;
+using AndroidX.Core.Content;
+using AndroidX.RecyclerView.Widget;
+using Com.Google.Android.Gms.Ads;
+using Google.Android.Material.BottomNavigation;
+using Java.Lang;
+using Microsoft.Maui.Controls.Handlers.Compatibility;
+using Microsoft.Maui.Handlers;
+using System;			
+
+namespace mauiNET8PsychicMiniGames;
+
+public class BannerAdHandler : ViewHandler<BannerAd, AdView>
+{
+	public static IPropertyMapper<BannerAd, BannerAdHandler> PropertyMapper = new PropertyMapper<BannerAd, BannerAdHandler>(ViewMapper)
+	{
+	};
+
+	public BannerAdHandler() : base(PropertyMapper)
+	{
+	}
+
+	/// <summary>
+	/// The native AdView is disposed before the base handler disconnects it.
+	/// </summary>
+	protected override void DisconnectHandler(AdView platformView)
+	{
+		platformView.Dispose();
+		base.DisconnectHandler(platformView);
+	}
+
+	protected override AdView CreatePlatformView()
+	{
+		System.Console.WriteLine("ANDROID HANDLER - Create Platform View");
+
+		// The AdUnitId value is read and thrown away. The ID actually used is set below.
+		_ = VirtualView.AdUnitId;
+
+		AdView adView = new AdView(Context);
+		// A width of -1 asks for an anchored adaptive size that uses the full width of the current
+		// orientation.
+		adView.AdSize = AdSize.GetCurrentOrientationAnchoredAdaptiveBannerAdSize(Context, -1);
+		adView.AdUnitId = "YOUR_AD_UNIT_ID";
+
+		AdRequest.Builder builder1 = new AdRequest.Builder();
+		MobileAds.RequestConfiguration = new RequestConfiguration.Builder()
+			.Build();
+
+		AdRequest adRequest1 = builder1.Build();
+		adView.LoadAd(adRequest1);
+
+		// The MAUI view is given a fixed 50 dp height, not the height of the adaptive size.
+		VirtualView.HeightRequest = GetSmartBannerHeightDp();
+		System.Console.WriteLine("ANDROID HANDLER - returning base ad view");
+		return adView;
+	}
+
+	private int GetSmartBannerHeightDp()
+	{
+		return 50;
+	}
+
+
+}
