@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using Com.Google.Android.Gms.Ads;
 
 namespace mauiNET8PsychicMiniGames
 {

@@ -1,11 +1,5 @@
 using Android.Content;
-using Android.OS;
-using AndroidX.Core.Content;
-using AndroidX.RecyclerView.Widget;
 using Com.Google.Android.Gms.Ads;
-using Google.Android.Material.BottomNavigation;
-using Java.Lang;
-using Microsoft.Maui.Controls.Handlers.Compatibility;
 using Microsoft.Maui.Handlers;
 using System;			
 
@@ -20,6 +14,8 @@ public class BannerAdHandler : ViewHandler<BannerAd, AdView>
 	public BannerAdHandler() : base(PropertyMapper)
 	{
 	}
+
+	Context Context => Microsoft.Maui.ApplicationModel.Platform.CurrentActivity;
 
 	/// <summary>
 	/// The native AdView is disposed before the base handler disconnects it.

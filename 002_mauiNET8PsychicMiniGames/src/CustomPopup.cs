@@ -17,7 +17,7 @@ namespace mauiNET8PsychicMiniGames
         public event EventHandler ButtonNeutralClicked;
         public event EventHandler ButtonCloseClicked;
 
-        public CustomPopup(Page page, string strTitle, string strMessage, string strBtnPositive, string strBtnNegative, string strNeutral)
+        public CustomPopup(Page page, string strTitle, string strMessage, string strBtnPositive, string strBtnNegative, string strNeutral = "")
         {
             GlobalVariables.Log("Custom Popup Created: " + strTitle);
             context = page;

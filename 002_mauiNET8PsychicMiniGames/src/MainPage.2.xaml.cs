@@ -1,7 +1,5 @@
 using Microsoft.Maui.Graphics;
-using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Maui.Views;
-using Anjo.Android.GoogleServices.AdsLite;
 using System.Globalization;
 using Microsoft.Maui.Devices;
 using System;

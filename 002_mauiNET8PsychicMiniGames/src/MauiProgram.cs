@@ -1,7 +1,5 @@
-using Anjo.Handlers; //AnjoHandlers
 using CommunityToolkit.Maui;
 using Microsoft.Extensions.Logging;
-using Plugin.InAppBilling;
 
 
 namespace mauiNET8PsychicMiniGames

@@ -1,0 +1,9 @@
+using Android.App;
+
+namespace mauiNET8PsychicMiniGames;
+
+[Application]
+public class MainApplication : MauiApplication
+{
+    protected override MauiApp CreateMauiApp() => MauiProgram.CreateMauiApp();
+}
