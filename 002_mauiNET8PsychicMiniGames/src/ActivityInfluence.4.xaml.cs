@@ -8,11 +8,6 @@ namespace mauiNET8PsychicMiniGames;
 
 public partial class ActivityInfluence : ContentPage
 {
-	public ActivityInfluence()
-	{
-        InitializeComponent();
-    }
-
     /// <summary>
     /// async void with an endless loop: it never returns, and nothing in this code stops it.
     /// </summary>

@@ -1,4 +1,4 @@
-using mauiNET8PsychicMiniGames.Dependencies;
+using static mauiNET8PsychicMiniGames.Dependencies;
 
 namespace mauiNET8PsychicMiniGames;
 
@@ -22,6 +22,61 @@ public partial class ActivityInfluence : ContentPage
 
 	private readonly ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
 	private readonly ISharedAdService sharedAdService = GlobalVariables.sharedAdService;
+	// Views created by InitializeComponent
+	private AbsoluteLayout LayoutBaseManifestation;
+	private Image imgStars;
+	private Image imgSmoke;
+	private Grid layoutBase;
+	private Label tboxRound;
+	private Label tboxInstructions;
+	private Image imgRearGlow;
+	private Image imgResult;
+	private Image imgCentre;
+	private Image imgSparks;
+	private Grid layoutButtons;
+	private Image img1;
+	private Image img2;
+	private Image img3;
+	private Image img4;
+	private Image img5;
+	private Image img6;
+	private ImageButton btn1;
+	private ImageButton btn2;
+	private ImageButton btn3;
+	private ImageButton btn4;
+	private ImageButton btn5;
+	private ImageButton btn6;
+	private Label tboxScore;
+	private ImageButton btnBack;
+	private Border layoutCharms;
+	private Image imgCharm1Glow;
+	private Image imgCharm2Glow;
+	private Image imgCharm3Glow;
+	private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm1Base;
+	private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm2Base;
+	private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm3Base;
+	private ImageButton btnCharmTimeTurner;
+	private ImageButton btnCharmSplit;
+	private ImageButton btnCharmDoublePoints;
+	private Label tboxCharmCount1;
+	private Label tboxCharmCount2;
+	private Label tboxCharmCount3;
+	private Grid layoutPopup;
+	private Image imgGlass;
+	private Border layoutPopupSub;
+	private Label tboxFinalScore;
+	private Label tboxFinalPoints;
+	private Label tboxGameBonus;
+	private Label tboxHits;
+	private Label tboxBTO;
+	private Label tboxPerfect;
+	private Label tboxMultiplayer;
+	private Border layoutRewarded;
+	private Label tboxVideoBonus;
+	private ImageButton btnPlayRewarded;
+	private Grid layoutPopupButtons;
+	private ImageButton btnReplay;
+	private ImageButton btnContinue;
 
 	public ActivityInfluence()
 	{

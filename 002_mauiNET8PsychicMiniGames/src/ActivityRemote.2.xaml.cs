@@ -3,7 +3,6 @@ using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 
-using Dependencies;
 
 namespace mauiNET8PsychicMiniGames;
 
@@ -181,6 +180,14 @@ public partial class ActivityRemote : ContentPage
         }
         catch { }
     }
+
+    // Each charm button gets one child animation: smoke fades it in, a star turns it once.
+    void SmokeAnimationSplit(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmSplit.Opacity = v, 0, 1));
+    void SmokeAnimationDouble(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmDoublePoints.Opacity = v, 0, 1));
+    void SmokeAnimationTimeTurner(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmTimeTurner.Opacity = v, 0, 1));
+    void StarAnimationSplit(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmSplit.Rotation = v, 0, 360));
+    void StarAnimationDouble(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmDoublePoints.Rotation = v, 0, 360));
+    void StarAnimationTimeTurner(Animation animation) => animation.Add(0, 1, new Animation(v => btnCharmTimeTurner.Rotation = v, 0, 360));
 
     /// <summary>
     /// Only one sparkle image is shown at a time, so all three are cleared first. Answers outside

@@ -1,6 +1,5 @@
 using Plugin.InAppBilling;
 using System.Threading.Tasks;
-using CommunityToolkit.Maui.Core.Platform;
 using System;
 using System.Linq;
 using Microsoft.Maui.Graphics;
@@ -207,7 +206,7 @@ public partial class ActivityRemote : ContentPage
         await DoubleUpAsync();
     }
 
-    void PlaySound(int soundId, float volume, int loop)
+    void PlaySound(int soundId, float volume, int loop = 0)
     {
         try
         {

@@ -155,7 +155,7 @@ namespace mauiNET8PsychicMiniGames
         /// The view is made transparent before it becomes visible so it never flashes at full
         /// opacity; the fade itself is not awaited, so callers continue at once.
         /// </summary>
-        private async void ImageFadeIn(Microsoft.Maui.Controls.Image view, int offset, float f = 1)
+        private async void ImageFadeIn(Microsoft.Maui.Controls.Image view, int offset = 0, float f = 1)
         {
             view.Opacity = 0;
             view.IsVisible = true;
@@ -179,7 +179,7 @@ namespace mauiNET8PsychicMiniGames
         /// The fade is not awaited, so callers cannot wait for it; ButtonsOutAnimation uses a fixed
         /// delay instead.
         /// </summary>
-        private async void ImageFadeOut(Microsoft.Maui.Controls.Image input, int delay)
+        private async void ImageFadeOut(Microsoft.Maui.Controls.Image input, int delay = 0)
         {
             await Task.Delay(delay);
 

@@ -4,11 +4,9 @@ using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using static Microsoft.Maui.ApplicationModel.Permissions;
-using static Microsoft.Maui.Controls.Platform.Compatibility.ImageSourcePartLoader;
 using Microsoft.Maui.Controls.Shapes;
 using System.Threading.Channels;
 using Plugin.InAppBilling;
-using mauiNET8PsychicMiniGames.Models;
 using CommunityToolkit.Maui;
 
 namespace mauiNET8PsychicMiniGames;
@@ -16,7 +14,7 @@ namespace mauiNET8PsychicMiniGames;
 public partial class ActivityScence : ContentPage
 {
     // Rotate the image infinitely
-    private async void StartImageRotation()
+    private async void GalaxySpinAnimation()
     {
         // Hides the result image before the spin so only the centre image shows.
         imgResult.IsVisible = false;
@@ -40,7 +38,7 @@ public partial class ActivityScence : ContentPage
 
     
 
-    private async void StartSmoking()
+    private async void SmokeAnimation()
     {
         
 
@@ -73,7 +71,7 @@ public partial class ActivityScence : ContentPage
         }  
     }
 
-    private async void StarsFading()
+    private async void StarAnimation()
     {
         
 

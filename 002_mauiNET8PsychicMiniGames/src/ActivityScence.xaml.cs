@@ -1,4 +1,4 @@
-using mauiNET8PsychicMiniGames.Dependencies;
+using static mauiNET8PsychicMiniGames.Dependencies;
 using System.Globalization;
 using System.Timers;
 
@@ -25,6 +25,57 @@ public partial class ActivityScence : ContentPage
     ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
     ISharedAdService sharedAdService = GlobalVariables.sharedAdService;
     ISharedFirebaseService sharedFirebaseService = GlobalVariables.sharedFirebaseService;
+    // Views created by InitializeComponent
+    private AbsoluteLayout LayoutBaseVoyance;
+    private Image imgStars;
+    private Image imgSmoke;
+    private Grid layoutBase;
+    private Label tboxRound;
+    private Label tboxInstructions;
+    private Grid gameGrid;
+    private ImageButton imgTop;
+    private ImageButton imgLeft;
+    private ImageButton imgRight;
+    private ImageButton imgBottom;
+    private Image imgGlowCentre;
+    private Image imgGlowTop;
+    private Image imgGlowLeft;
+    private Image imgGlowRight;
+    private Image imgGlowBottom;
+    private Image imgCentre;
+    private Image imgResult;
+    private Image imgSparkle;
+    private Label tboxScore;
+    private ImageButton btnBack;
+    private Border layoutCharms;
+    private Image imgCharm1Glow;
+    private Image imgCharm2Glow;
+    private Image imgCharm3Glow;
+    private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm1Base;
+    private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm2Base;
+    private Microsoft.Maui.Controls.Shapes.Ellipse imgCharm3Base;
+    private ImageButton btnCharmTimeTurner;
+    private ImageButton btnCharmSplit;
+    private ImageButton btnCharmDoublePoints;
+    private Grid layoutPopup;
+    private Image imgGlass;
+    private Border layoutPopupSub;
+    private Label tboxFinalScore;
+    private Label tboxFinalPoints;
+    private Border layoutRewarded;
+    private Label tboxVideoBonus;
+    private Label tboxCharmCount1;
+    private Label tboxCharmCount2;
+    private Label tboxCharmCount3;
+    private Label tboxGameBonus;
+    private Label tboxHits;
+    private Label tboxBTO;
+    private Label tboxPerfect;
+    private Label tboxMultiplayer;
+    private ImageButton btnPlayRewarded;
+    private Grid layoutPopupButtons;
+    private ImageButton btnReplay;
+    private ImageButton btnContinue;
     DisplayOrientation orientation;
     public ActivityScence()
 	{
@@ -153,7 +204,7 @@ public partial class ActivityScence : ContentPage
         await DoubleUpAsync();
     }
 
-    private void PlaySound(int soundId, float volume, int loop = 0)
+    private void PlaySound(int soundId, float volume = 1, int loop = 0)
     {
         try
         {

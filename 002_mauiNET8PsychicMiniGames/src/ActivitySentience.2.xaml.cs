@@ -10,7 +10,6 @@ using CommunityToolkit.Maui.Alerts;
 using System.Globalization;
 using CommunityToolkit.Maui.Core;
 using Plugin.InAppBilling;
-using CommunityToolkit.Maui.Media;
 
 
 namespace mauiNET8PsychicMiniGames;

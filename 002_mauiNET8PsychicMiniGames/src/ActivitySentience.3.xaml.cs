@@ -1,6 +1,6 @@
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.ApplicationModel;
-using mauiNET8PsychicMiniGames.Dependencies;
+using static mauiNET8PsychicMiniGames.Dependencies;
 
 namespace mauiNET8PsychicMiniGames;
 

@@ -1,5 +1,4 @@
 using Android.Media;
-using Android.Widget;
 using Microsoft.Maui.Dispatching;
 
 namespace mauiNET8PsychicMiniGames;
@@ -192,7 +191,7 @@ public partial class ActivitySentience : ContentPage
         await DoubleUpAsync();
     }
 
-    private void PlaySound(int soundId, float volume, int loop)
+    private void PlaySound(int soundId, float volume = 1, int loop = 0)
     {
         try
         {

@@ -94,18 +94,4 @@ public partial class ActivityVoyance : ContentPage
 			imgSpiralBig.Rotation = 0;
 		}
 	}
-
-	/// <summary>
-	/// The three loops are started without awaiting and run for as long as the page lives. They
-	/// never end.
-	/// </summary>
-	public ActivityVoyance()
-	{
-		InitializeComponent();
-
-		// Startup animations.
-		StarsMovementAsync(); // Stars in background of exercise
-		DoSmokeAsync(); // smokey glow effect in center of exercise screen
-		DoSpiralBigAsync(); // Large Spiral in background of exercise
-	}
 }

@@ -89,6 +89,7 @@ namespace mauiNET8PsychicMiniGames
 
         //Background animation
         public static bool IsAnimationPaused;
+        public static bool boolIsRunning = true;                        // The app is running: the game pages' animation loops await only while it is true
         public static int intWebFromSource = 0;                         // Where to open the browser from
         
 

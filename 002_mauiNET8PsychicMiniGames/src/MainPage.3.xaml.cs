@@ -101,7 +101,7 @@ namespace mauiNET8PsychicMiniGames
                             string subject = "PMG Bonus Points";
                             // The body ends with a colon so the user can type the claim after the
                             // version.
-                            string body = " Bonus Points Claim for 'Psychic Mini Games' on Android " + GlobalVariables.strCurrentVersion + ": ";
+                            string body = " Bonus Points Claim for " + strBonusText + " in 'Psychic Mini Games' on Android " + GlobalVariables.strCurrentVersion + ": ";
                             await Launcher.OpenAsync($"mailto:{recipient}?subject={subject}&body={body}");
                         }
                         else

@@ -475,7 +475,7 @@ public partial class MainPage : ContentPage
         {
             try
             {
-                SendFeedback(false, true, reason: "'YouTube Subscription'");
+                SendFeedback(false, true, strBonusText: "'YouTube Subscription'");
             }
             catch { BonusPopupResult("A problem occured. Please try again later! If this keeps happening contact us at support@examplestudio.example", false); }
         };
@@ -493,7 +493,7 @@ public partial class MainPage : ContentPage
         };
         customPopup.ButtonNeutralClicked += (s, e) =>
         {
-            try { SendFeedback(false, true, reason: "'AYP App Download'"); }
+            try { SendFeedback(false, true, strBonusText: "'AYP App Download'"); }
             catch { BonusPopupResult("A problem occured. Please try again later! If this keeps happening contact us at support@examplestudio.example", false); }
         };
     }
@@ -529,7 +529,7 @@ public partial class MainPage : ContentPage
             customPopup.parent.Add(customPopup.subParent);
             // Submit stays hidden until the code list has loaded.
             customPopup.btnPositive.IsVisible = false;
-            bool success = await sharedFirebaseService.PopulateCodeList();
+            bool success = await sharedFirebaseService.PopulateCodeList(0);
             // On failure the popup remains with only the loading message and Close.
             if (success)
             {
@@ -540,110 +540,8 @@ public partial class MainPage : ContentPage
                 customPopup.parent.Children.Add(et);
                 customPopup.parent.Children.Add(customPopup.subParent);
                 customPopup.btnPositive.IsVisible = true;
-                // The submit handler is attached once per popup, so repeat submissions reuse it.
-                customPopup.ButtonPositiveClicked += async delegate
-                {
-                    // An empty string is still submitted; only null is skipped.
-                    if (et.Text != null)
-                    {
-                        string strReceived = et.Text;
-                        CustomPopup alert = new(this, "Checking...", "Code submitted, attempting to redeem...", " ", "Cancel");
-                        customPopup.btnNegative.IsVisible = false;
-                        loadingmessage.Text = "Connecting...";
-                        customPopup.parent.Remove(customPopup.subParent);
-                        customPopup.parent.Add(loadingmessage);
-                        customPopup.parent.Add(customPopup.subParent);
-                        // Create a TaskCompletionSource to wait for bonus code result (maui side of listener) 
-                        var tcs = new TaskCompletionSource<bool>();
-                        EventHandler handler = delegate { tcs.TrySetResult(result: true); };
-                        // The subscription completes the wait and removes itself after the first
-                        // message.
-                        MessagingCenter.Subscribe<MainPage>(this, "OnBonusCodeRedeemed", (sender) =>
-                        {
-                            handler(this, EventArgs.Empty); // run task 
-                            MessagingCenter.Unsubscribe<MainPage>(this, "OnBonusCodeRedeemed");
-                        });
-                        try
-                        {
-                            // The returned value is not used; the outcome arrives through the
-                            // message and strBonusResult.
-                            string strCheck = (await sharedFirebaseService.CheckExistingBonusCode(strReceived)).ToString();
-                        }
-                        catch (Exception ex)
-                        {
-                            Console.WriteLine("Unable to check codes");
-                            BonusPopupResult("The server may be down for maintenance right now. Please try again later or contact us if the problem persists", false);
-                            GlobalVariables.Log("Error on OnCreate: " + ex);
-                        }
-
-                        // Wait for 10 seconds or the TaskCompletionSource to be completed
-                        if (!tcs.Task.IsCompleted)
-                        {
-                            // Waits at most 10 seconds; if the message never arrives, the busy
-                            // alert is shown.
-                            await Task.WhenAny(tcs.Task, Task.Delay(10000));
-                        }
-                        if (tcs.Task.IsCompleted)
-                        {
-                            // Code check complete! 
-                            string strCodeResult = GlobalVariables.strBonusResult.ToString();
-                            string strResult = "";
-                            if (strCodeResult.Length > 0)
-                            {
-                                // try redeem code
-                                string[] n = strCodeResult.Split('-');
-                                foreach (string nu in n)
-                                {
-                                    List<List<string>> lstACs = GlobalVariables.lstActiveBonusCodes;
-                                    if (lstACs != null && lstACs.ElementAtOrDefault(Convert.ToInt32(nu)) != null)
-                                    {
-                                        strResult += GlobalVariables.lstActiveBonusCodes[Convert.ToInt32(nu)][0];
-                                    }
-                                }
-                            }
-                            GlobalVariables.Log("Result: " + strResult + ", Valid Codes:");
-                            // Column 3 equal to "1" takes the else branch, which shows column 0 of
-                            // that row instead of awarding points.
-                            if (GlobalVariables.lstActiveBonusCodes[GlobalVariables.intCodeNumber][3] != "1")
-                            {
-                                GlobalVariables.Log("calling update scores");
-                                // Column 0 of the matched row holds the point value, parsed as an
-                                // integer.
-                                UpdatePoints(int.Parse(GlobalVariables.lstActiveBonusCodes[GlobalVariables.intCodeNumber][0]));
-                                customPopup.parent.Remove(customPopup.subParent);
-                                customPopup.parent.Children.Add(et);
-                                customPopup.parent.Children.Add(customPopup.subParent);
-                                customPopup.parent.Remove(loadingmessage);
-                                int points = Convert.ToInt32(GlobalVariables.lstActiveBonusCodes[GlobalVariables.intCodeNumber][0]);
-                                BonusPopupResult("Your code was redeemed for " + points + " bonus points!", true);
-                                // The redemption is recorded under a key built from the entered
-                                // code.
-                                await sharedDataService.SaveStringAsync(codes_redeemed, "redeemed" + et.Text, "True");
-                            }
-                            else
-                            {
-                                loadingmessage.Text = "⌛" + GlobalVariables.lstActiveBonusCodes[GlobalVariables.intCodeNumber][0];
-                            }
-                            // The code list is refreshed with argument 1, then the popup closes
-                            // after 3 seconds.
-                            await sharedFirebaseService.PopulateCodeList(1);
-                            await Task.Delay(3000);
-                            customPopup.Close();
-                        }
-                        else
-                        {
-                            BonusPopupResult(
-                            "The server is busy. Please try again later, or contact us if the problem persists",
-                                false);
-                        }
-                        // Cleanup restores Close and takes the loading label out again.
-                        alert.Close();
-                        customPopup.btnNegative.IsVisible = true;
-                        customPopup.parent.Remove(customPopup.subParent);
-                        customPopup.parent.Add(customPopup.subParent);
-                        customPopup.parent.Remove(loadingmessage);
-                    }
-                };
+                // The submit step checks the entered code against the loaded list.
+                customPopup.ButtonPositiveClicked += new BonusCodeContext { page = this, alert = customPopup, et = et }.PositiveClicked;
             }
         }
         catch (Exception ex)

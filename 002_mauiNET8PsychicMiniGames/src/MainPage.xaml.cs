@@ -7,6 +7,85 @@ namespace mauiNET8PsychicMiniGames;
 
 public partial class MainPage : ContentPage
 {
+	bool boolButtonsEnabled;
+	bool boolRatedProduct;
+	bool boolAsked11;
+	bool boolAsked20;
+	bool boolAsked30;
+	bool boolOfferMessageViewed;
+	bool boolSmokeAnimRunning;
+	bool boolStarAnimRunning;
+	int intGameSelection = 0;
+	int intLeaderboardPage = 0;
+	int intBonusAdminCounter = 0;
+	System.Timers.Timer timerCountdownTimer;
+
+	//CROSS-PLATFORM SERVICES IMPLEMENTATION------------------
+	readonly Dependencies.ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
+	readonly Dependencies.ISharedAdService sharedAdService = GlobalVariables.sharedAdService;
+	readonly Dependencies.ISharedFirebaseService sharedFirebaseService = GlobalVariables.sharedFirebaseService;
+
+	public MainPage()
+	{
+		InitializeComponent();
+
+		GlobalVariables.boolOnline = GlobalVariables.isInternetOn();
+		sharedDataService.LoadSounds();
+		sharedDataService.InitBGMusic(false);
+
+		// Enabled before LoadData, so a first-start name box can disable them again.
+		boolButtonsEnabled = true;
+		LoadData();
+		SetAdActions();
+
+		ataStarterMove();
+		ataSmokeMove();
+	}
+
+	/// <summary>
+	/// Back from a game: PageExit hid the back button and left the loading spinner showing.
+	/// </summary>
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
+		if (GlobalVariables.boolReloadPage)
+		{
+			GlobalVariables.boolReloadPage = false;
+			progressLoading.IsVisible = false;
+			UpdateIPDisplay();
+			CentralLayoutInAnim();
+			boolButtonsEnabled = true;
+			SetAdActions();
+		}
+	}
+
+	private void PlaySound(int soundId, float volume = 1)
+	{
+		try
+		{
+			sharedDataService.PlaySound(soundId, volume);
+		}
+		catch { }
+	}
+
+	/// <summary>
+	/// Reads the leaderboard, which also deposits the player's score where it ranks.
+	/// </summary>
+	private async void LBInitial(bool boolFromLBPage)
+	{
+		await sharedFirebaseService.RetrieveLeaderboardAsync(boolFromLBPage);
+	}
+
+	/// <summary>
+	/// Shrinks the font until the text fits the label's width, taking a character as about 0.6 of
+	/// the font size; before the label is laid out it is left as it is.
+	/// </summary>
+	private void ResizeLabelFontToFitBounds(Label label)
+	{
+		if (label.Width <= 0 || label.Height <= 0 || string.IsNullOrEmpty(label.Text)) return;
+		label.FontSize = Math.Min(label.Height * 0.7, label.Width / (label.Text.Length * 0.6));
+	}
+
 
 	private void UpdateGameChoice(bool left)
 	{
