@@ -37,11 +37,50 @@ namespace Microsoft.Maui
         {
             PlatformExtensions.currentActivity = this;
             var application = MauiApplication.Current ?? throw new InvalidOperationException("No MauiApplication");
-            var context = new MauiContext(application.Services);
+            var context = new MauiContext(new PlatformServices(application.Services));
             application.Application.Handler = new PlatformHandler(context);
             application.Application.CreateWindow(null).Handler = new PlatformHandler(context);
             base.OnCreate(savedInstanceState);
         }
+    }
+
+    /// <summary>The app's services, with the animation manager run by the platform's ticker.</summary>
+    class PlatformServices : IServiceProvider
+    {
+        readonly IServiceProvider services;
+        readonly Microsoft.Maui.Animations.IAnimationManager animations = new Microsoft.Maui.Animations.AnimationManager(new UiTicker());
+
+        public PlatformServices(IServiceProvider services)
+        {
+            this.services = services;
+        }
+
+        public object? GetService(Type serviceType) =>
+            serviceType == typeof(Microsoft.Maui.Animations.IAnimationManager) ? animations : services.GetService(serviceType);
+    }
+
+    /// <summary>The platform's ticker: fires about 60 times a second on the UI thread.</summary>
+    class UiTicker : Microsoft.Maui.Animations.ITicker
+    {
+        IDispatcherTimer? timer;
+
+        public bool IsRunning => timer?.IsRunning ?? false;
+        public bool SystemEnabled => true;
+        public int MaxFps { get; set; } = 60;
+        public Action? Fire { get; set; }
+
+        public void Start()
+        {
+            if (timer == null)
+            {
+                timer = Dispatcher.GetForCurrentThread()!.CreateTimer();
+                timer.Tick += (s, e) => Fire?.Invoke();
+            }
+            timer.Interval = TimeSpan.FromMilliseconds(1000.0 / MaxFps);
+            timer.Start();
+        }
+
+        public void Stop() => timer?.Stop();
     }
 
     /// <summary>The handler the platform part gives the application and its window: it holds the MauiContext.</summary>
