@@ -236,16 +236,8 @@ public partial class MainPage : ContentPage
             Console.WriteLine("btnconfirmname clicked");
             if (EditTextEnterName != null)
             {
-                string n = "Anonymous";
-                // An empty entry shows as "Anonymous" in memory.
-                if (EditTextEnterName.Text.Length > 0)
-                {
-                    n = EditTextEnterName.Text.ToString();
-                }
-                // The raw entry text is saved, not n, so an empty entry is stored as empty while
-                // strName becomes "Anonymous".
+                // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName.
                 GlobalVariables.SaveName(EditTextEnterName.Text.ToString());
-                GlobalVariables.strName = n;
                 boolButtonsEnabled = true; // enable buttons again
                 EditTextEnterName.Unfocus();
             }

@@ -23,17 +23,10 @@ namespace mauiNET8PsychicMiniGames
 
             internal void NameCompleted(object sender, EventArgs e)
             {
-                // Empty input falls back to "Anonymous" for this session, but the raw text is what
-                // gets saved below.
-                string name = "Anonymous";
+                // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName.
                 // Text must not be null here; a null Text throws before any of the state below
                 // changes.
-                if (page.EditTextEnterName.Text.Length > 0)
-                {
-                    name = page.EditTextEnterName.Text.ToString();
-                }
                 GlobalVariables.SaveName(page.EditTextEnterName.Text.ToString());
-                GlobalVariables.strName = name;
                 page.EditTextEnterName.Unfocus();
                 page.layoutGetName.IsVisible = false;
                 page.boolButtonsEnabled = true;
