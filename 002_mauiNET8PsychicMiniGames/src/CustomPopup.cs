@@ -51,7 +51,7 @@ namespace mauiNET8PsychicMiniGames
                 PopupCustom = new Popup();
 
                 //Objects Initialization
-                Label title = new Label
+                title = new Label
                 {
                     Padding = 20,
                     FontSize = 16,
@@ -60,7 +60,7 @@ namespace mauiNET8PsychicMiniGames
                     Text = strTitle,
                     TextColor = Color.FromArgb("#ffe5a312")
                 };
-                Label message = new Label
+                message = new Label
                 {
                     TextColor = Color.FromArgb("#ffffff"),
                     Padding = 20,

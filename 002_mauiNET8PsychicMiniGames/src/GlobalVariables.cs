@@ -238,6 +238,7 @@ namespace mauiNET8PsychicMiniGames
             sharedDataService.SaveBool(strLibrary, "50G", boolCH_50G);
             sharedDataService.SaveBool(strLibrary, "100G", boolCH_100G);
             sharedDataService.SaveBool(strLibrary, "RedeemFirst", boolCH_RedeemFirst);
+            sharedDataService.SaveBool(strLibrary, "RedeemCharity", boolCH_RedeemCharity);
 
         }
 

@@ -418,6 +418,12 @@ public partial class MainPage : ContentPage
     }
     public void CheckRedemption(bool isCharitable)
     {
+        // A donation to charity also unlocks the charity challenge.
+        if (isCharitable && !GlobalVariables.boolCH_RedeemCharity)
+        {
+            GlobalVariables.boolCH_RedeemCharity = true;
+            GlobalVariables.SaveChallenges();
+        }
         // The first redemption is rewarded once; the flag is saved so it does not repeat.
         if (!GlobalVariables.boolCH_RedeemFirst)
         {

@@ -1,4 +1,3 @@
-using System.Reflection;
 using mauiNET8PsychicMiniGames;
 using Xunit;
 
@@ -6,9 +5,6 @@ namespace PsychicMiniGames.Tests;
 
 public class HomePageTests
 {
-    static void Call(MainPage page, string method) =>
-        TestApp.Ui(() => typeof(MainPage).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(page, null));
-
     [Fact]
     public void FirstStartAsksForANameAndLoadDataReadsTheDevice()
     {
@@ -24,7 +20,7 @@ public class HomePageTests
         data.SaveInt("Scores", "TopScoreRemote", 6);
         data.SaveInt("CharmStats", "5050", 4);
         data.SaveInt("DayStats", "DaysInRow", 4);
-        Call(TestApp.Home, "LoadData");
+        TestApp.CallHome("LoadData");
         TestApp.Phone.Wait(100);
 
         Assert.False(GlobalVariables.boolMusicOn);
@@ -37,7 +33,7 @@ public class HomePageTests
         data.SaveBool("Options", "MusicOn", true);
         data.SaveBool("Options", "SoundOn", true);
         data.SaveInt("DayStats", "DaysInRow", 0);
-        Call(TestApp.Home, "LoadData");
+        TestApp.CallHome("LoadData");
         TestApp.Phone.Wait(100);
     }
 

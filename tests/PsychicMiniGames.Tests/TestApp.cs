@@ -35,13 +35,7 @@ public static class TestApp
     public static string GoHome()
     {
         _ = Phone;
-        Ui(() =>
-        {
-            foreach (var popup in Popup.Open.ToList())
-            {
-                popup.Close();
-            }
-        });
+        GoPastPopups();
         while (Phone.CurrentPage is not MainPage)
         {
             Ui(() => Phone.CurrentPage.Navigation.PopAsync(false));
@@ -51,13 +45,42 @@ public static class TestApp
         {
             Phone.Type("EditTextEnterName", "Tester");
         }
-        for (int i = 0; i < 5 && !Phone.Show().Contains("\"Intuition Points\""); i++)
+        foreach (string box in new[] { "btnWhatsNewClose", "btnChallengeUnlockedClose", "btnOfferClose" })
+        {
+            if (Phone.Show().Contains(box))
+            {
+                Phone.Tap(box);
+                Phone.Wait(600);
+            }
+        }
+        // Each step waits for the menus' 500 ms fades, as a player would before pressing back.
+        Phone.Wait(600);
+        for (int i = 0; i < 6 && (!Phone.Show().Contains("Button \"Intuition Points\"") || Phone.Show().Contains("btnBack Button")); i++)
         {
             Phone.Back();
-            Phone.Wait(600);
+            Phone.Wait(700);
         }
-        return Phone.Show();
+        string screen = Phone.Show();
+        Assert.True(screen.Contains("Button \"Intuition Points\""), screen);
+        return screen;
     }
+
+    /// <summary>Runs a method of the home page that no visible control reaches, on the UI thread.</summary>
+    public static void CallHome(string method, params object?[] arguments) => Ui(() =>
+        typeof(MainPage).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+            .Invoke(Home, arguments));
+
+    /// <summary>Runs a click handler of the home page, as its event would.</summary>
+    public static void Click(string handler) => CallHome(handler, null, EventArgs.Empty);
+
+    /// <summary>Closes every open popup, as tapping its close button would.</summary>
+    public static void GoPastPopups() => Ui(() =>
+    {
+        foreach (var popup in Popup.Open.ToList())
+        {
+            popup.Close();
+        }
+    });
 
     /// <summary>Waits until the screen shows the text, up to the time given.</summary>
     public static string WaitFor(string text, int milliseconds = 5000)
