@@ -270,6 +270,7 @@ public partial class MainPage : ContentPage
             msg = "For 24-hours all Booster Packs are discounted 25%";
         }
         tboxOfferName.Text = msg;
+        layoutOfferUnlocked.IsVisible = true; // Container View
         string s;
         TimeSpan t = TimeSpan.FromHours(24);  // 24 Hour countdown 
         // Remaining time is 24 hours minus the time elapsed since timeBonusExpiry; e.g. 3 h 30 m
@@ -337,7 +338,7 @@ public partial class MainPage : ContentPage
         };
     }
     /// <summary>
-    /// Runs on a System.Timers thread, not the UI thread.
+    /// Runs on the UI thread, handed there from the System.Timers thread each second.
     /// </summary>
     private void CountdownTimerTick(object sender, ElapsedEventArgs e)
     {
@@ -400,16 +401,15 @@ public partial class MainPage : ContentPage
         {
             await sharedFirebaseService.ReportError("CheckGameCount()", ex.ToString());
         }
-        // Exact equality means the reward triggers only if this check runs while the total is
-        // exactly 50; a total that jumps past 50 never grants it.
-        if (!GlobalVariables.boolCH_50G && GlobalVariables.intTotalGames == 50)
+        // Reaching 50 games unlocks the reward once, even when the total jumps past 50.
+        if (!GlobalVariables.boolCH_50G && GlobalVariables.intTotalGames >= 50)
         {
             GlobalVariables.boolCH_50G = true;
             GlobalVariables.SaveChallenges();
             UpdatePoints(5000);
         }
-        // Same exact-match rule at 100 games.
-        if (!GlobalVariables.boolCH_100G && GlobalVariables.intTotalGames == 100)
+        // Same rule at 100 games.
+        if (!GlobalVariables.boolCH_100G && GlobalVariables.intTotalGames >= 100)
         {
             GlobalVariables.boolCH_100G = true;
             GlobalVariables.SaveChallenges();

@@ -37,6 +37,7 @@ public partial class MainPage : ContentPage
 		boolButtonsEnabled = true;
 		LoadData();
 		SetAdActions();
+		CheckOffers();
 
 		ataStarterMove();
 		ataSmokeMove();
@@ -56,6 +57,22 @@ public partial class MainPage : ContentPage
 			CentralLayoutInAnim();
 			boolButtonsEnabled = true;
 			SetAdActions();
+			requestRating();
+		}
+	}
+
+	/// <summary>
+	/// A double-points or discount day in the database shows the offer box and its countdown.
+	/// </summary>
+	private async void CheckOffers()
+	{
+		if (GlobalVariables.boolOnline && await sharedFirebaseService.LoginUser() && await sharedFirebaseService.CheckOffers(DateTime.UtcNow))
+		{
+			FadeInOfferBox();
+			timerCountdownTimer = new System.Timers.Timer(1000);
+			// The tick changes labels, so it is handed to the UI thread.
+			timerCountdownTimer.Elapsed += (sender, e) => Dispatcher.Dispatch(() => CountdownTimerTick(sender, e));
+			timerCountdownTimer.Start();
 		}
 	}
 
@@ -431,9 +448,8 @@ public partial class MainPage : ContentPage
 				BorderColor = Color.FromArgb("00ffffff")
 			};
 
-			// Only top-score entries are deleted, for Cognizance, Sentience, Scence, Remote and
-			// Voyance. Total points, spent points and any Manifestation stats stay as they are.
-			// LoadData runs next so the stats shown match what is stored.
+			// Only top-score entries are deleted, one for each game. Total points and spent points
+			// stay as they are. LoadData runs next so the stats shown match what is stored.
 			btnGotIt.Clicked += (sender, args) => {
 						
 				sharedDataService.DeleteEntry("Scores", "TopScoreCognizance");
@@ -441,6 +457,7 @@ public partial class MainPage : ContentPage
 				sharedDataService.DeleteEntry("Scores", "TopScoreScence");
 				sharedDataService.DeleteEntry("Scores", "TopScoreRemote");
 				sharedDataService.DeleteEntry("Scores", "TopScoreVoyance");
+				sharedDataService.DeleteEntry("Scores", "TopScoreManifest");
 				LoadData();
 
 				// CloseAsync is not awaited, so the toast can appear while the popup is still
