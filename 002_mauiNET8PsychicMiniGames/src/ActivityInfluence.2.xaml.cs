@@ -314,6 +314,7 @@ public partial class ActivityInfluence : ContentPage
 
 			tboxVideoBonus.Text = "Double your total points";
 	        btnPlayRewarded.IsVisible = true;
+	        btnPlayRewarded.IsEnabled = true;
 	        btnPlayRewarded.Opacity = 1;
 		}
 	}
@@ -539,13 +540,14 @@ public partial class ActivityInfluence : ContentPage
 		if(score > GlobalVariables.statsManifest[0])
 		{
 			sharedDataService.SaveInt("Scores", "TopScoreManifest", score);
+			GlobalVariables.statsManifest[0] = score;
 		}
 
 		// The total and history are written only while online, so an offline round never reaches
 		// those stats.
 		if(GlobalVariables.boolOnline)
 		{
-			sharedDataService.SaveInt("Scores", "TotalPointsManifest", GlobalVariables.statsManifest[1] + points);
+			sharedDataService.SaveInt("Scores", "TotalPointsManifest", GlobalVariables.statsManifest[1] += points);
 		
 			// Entries are appended with the "~MA" prefix. Without a stored history, the string
 			// starts from "History: ".

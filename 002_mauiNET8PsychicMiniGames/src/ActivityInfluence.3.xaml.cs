@@ -80,7 +80,7 @@ public partial class ActivityInfluence : ContentPage
         layoutBase.Children.Add(titleLabel);
 
         tboxRound = new Label();
-        tboxRound.Text = "Round 1 of 15";
+        tboxRound.Text = "Round 1 of 20";
         tboxRound.HorizontalOptions = LayoutOptions.Center;
         tboxRound.FontSize = 20;
         tboxRound.VerticalOptions = LayoutOptions.Center;

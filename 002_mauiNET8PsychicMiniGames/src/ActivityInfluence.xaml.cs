@@ -137,7 +137,7 @@ public partial class ActivityInfluence : ContentPage
 	/// </summary>
 	private void ResetGame()
 	{
-		intRounds = 1;
+		intRounds = 0;
 		intScore = 0;
 		intAnswer = 0;
 		intSplitCard1 = 0;
@@ -154,8 +154,8 @@ public partial class ActivityInfluence : ContentPage
 		boolRewardGiven = false;
 		layoutPopup.FadeTo(0, 250);
 
-		// ResetRounds increments the round before showing it, so the counter, set to 1 above,
-		// displays as Round 2 after this call.
+		// ResetRounds increments the round before showing it, so the counter, set to 0 above,
+		// displays as Round 1 after this call.
 		ResetRounds();
 		tboxScore.Text = "Score: 0";
 

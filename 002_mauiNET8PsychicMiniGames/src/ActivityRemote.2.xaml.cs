@@ -370,6 +370,7 @@ public partial class ActivityRemote : ContentPage
             layoutRewarded.IsVisible = true;
             tboxVideoBonus.Text = "Double your total points";
             btnPlayRewarded.IsVisible = true;
+            btnPlayRewarded.IsEnabled = true;
             btnPlayRewarded.Opacity = 1;
         }
     }
@@ -513,9 +514,9 @@ public partial class ActivityRemote : ContentPage
             tboxBTO.Text = "-";
         }
 
-        // A score of 5 earns the perfect bonus on top of the extra-hits bonus, so 5 hits give 50 +
-        // 250 + 200 + 500 = 1000 before the multiplier.
-        if (intScore == 5)
+        // A hit in all 8 rounds earns the perfect bonus on top of the extra-hits bonus, so 8 hits
+        // give 50 + 400 + 500 + 500 = 1450 before the multiplier.
+        if (intScore == 8)
         {
             tboxPerfect.Text = "+500";
             intTotalPoints += 500;
@@ -569,11 +570,12 @@ public partial class ActivityRemote : ContentPage
         if (score > GlobalVariables.statsRemote[0])
         {
             sharedDataService.SaveInt("Scores", "TopScoreRemote", score);
+            GlobalVariables.statsRemote[0] = score;
         }
 
         if (GlobalVariables.boolOnline)
         {
-            sharedDataService.SaveInt("Scores", "TotalPointsRemote", GlobalVariables.statsRemote[1] + points);
+            sharedDataService.SaveInt("Scores", "TotalPointsRemote", GlobalVariables.statsRemote[1] += points);
             // History entries are appended as "~RE" followed by the points, after a default prefix
             // on first use.
             sharedDataService.SaveString("Scores", "PointsHistory", PointsHistory() + "~RE" + points.ToString());

@@ -159,6 +159,7 @@ namespace mauiNET8PsychicMiniGames
         {
             view.Opacity = 0;
             view.IsVisible = true;
+            view.IsEnabled = true;
 
             await Task.Delay(offset);
 
@@ -268,6 +269,7 @@ namespace mauiNET8PsychicMiniGames
                 layoutRewarded.IsVisible = true;
                 tboxVideoBonus.Text = "Double your total points";
                 btnPlayRewarded.IsVisible = true;
+                btnPlayRewarded.IsEnabled = true;
                 btnPlayRewarded.Opacity = 1;
             }
         }

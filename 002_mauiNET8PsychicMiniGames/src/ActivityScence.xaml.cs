@@ -461,12 +461,13 @@ public partial class ActivityScence : ContentPage
         if (score > GlobalVariables.statsScence[0])
         {
             sharedDataService.SaveInt("Scores", "TopScoreScence", score);
+            GlobalVariables.statsScence[0] = score;
         }
         // Points totals and history are saved only when online. Offline games still update the
         // points through UpdatePoints.
         if (GlobalVariables.boolOnline)
         {
-            sharedDataService.SaveInt("Scores", "TotalPointsScence", GlobalVariables.statsScence[1] + points);
+            sharedDataService.SaveInt("Scores", "TotalPointsScence", GlobalVariables.statsScence[1] += points);
             // Each game adds a "~SC" entry holding its points to the history string.
             sharedDataService.SaveString("Scores", "PointsHistory", (PointsHistory() + "~SC" + points.ToString())
 );

@@ -445,6 +445,7 @@ public partial class ActivitySentience : ContentPage
 
      void FadeInChakras ()
     {
+        imgChakra1.IsEnabled = imgChakra2.IsEnabled = imgChakra3.IsEnabled = imgChakra4.IsEnabled = imgChakra5.IsEnabled = imgChakra6.IsEnabled = imgChakra7.IsEnabled = true;
         ImageButtonFadeIn(imgChakra1, 0, 1);
         ImageButtonFadeIn(imgChakra2, 0, 1);
         ImageButtonFadeIn(imgChakra3, 0, 1);
@@ -568,6 +569,7 @@ public partial class ActivitySentience : ContentPage
             layoutRewarded.IsVisible = true;
             tboxVideoBonus.Text = "Double your total points";
             btnPlayRewarded.Opacity = 1.0;
+            btnPlayRewarded.IsEnabled = true;
             btnPlayRewarded.IsVisible = true;
         }
     }
@@ -802,11 +804,11 @@ public partial class ActivitySentience : ContentPage
     {
         // The top score is saved regardless of connectivity, but the running total and the history
         // string are only saved while online.
-        if (score > GlobalVariables.statsSentience[0]) { sharedDataService.SaveInt("Scores", "TopScoreSentience", score); }
+        if (score > GlobalVariables.statsSentience[0]) { sharedDataService.SaveInt("Scores", "TopScoreSentience", score); GlobalVariables.statsSentience[0] = score; }
 
         if (GlobalVariables.boolOnline)
         {
-            sharedDataService.SaveInt("Scores", "TotalPointsSentience", GlobalVariables.statsSentience[1] + points);
+            sharedDataService.SaveInt("Scores", "TotalPointsSentience", GlobalVariables.statsSentience[1] += points);
             // Each game appends "~ST" plus its points to the stored history. If no history exists
             // yet, it starts from "History: ".
             sharedDataService.SaveString("Scores", "PointsHistory", PointsHistory() + "~ST" + points.ToString());

@@ -249,6 +249,7 @@ public partial class ActivityVoyance : ContentPage
             layoutRewarded.IsVisible = true;
             tboxVideoBonus.Text = "Double your total points";
             btnPlayRewarded.Opacity = 1;
+            btnPlayRewarded.IsEnabled = true;
             btnPlayRewarded.IsVisible = true;
         }
     }
@@ -358,12 +359,12 @@ public partial class ActivityVoyance : ContentPage
     {
         // Index 0 of statsVoyance is read as the stored top score. The new score is saved only
         // when it is strictly greater than that value.
-        if (score > GlobalVariables.statsVoyance[0]) { sharedDataService.SaveInt("Scores", "TopScoreVoyance", score); }
+        if (score > GlobalVariables.statsVoyance[0]) { sharedDataService.SaveInt("Scores", "TopScoreVoyance", score); GlobalVariables.statsVoyance[0] = score; }
         if (GlobalVariables.boolOnline)
         {
             // The running total and the history are written only while online. Offline rounds
             // still go through UpdatePoints but never reach these two keys.
-            sharedDataService.SaveInt("Scores", "TotalPointsVoyance", GlobalVariables.statsVoyance[1] + points);
+            sharedDataService.SaveInt("Scores", "TotalPointsVoyance", GlobalVariables.statsVoyance[1] += points);
             // Each round appends "~VO" and its points to the stored string, which starts as
             // "History: " when the key is empty, so the string only ever grows.
             sharedDataService.SaveString("Scores", "PointsHistory", PointsHistory() + "~VO" + points.ToString());

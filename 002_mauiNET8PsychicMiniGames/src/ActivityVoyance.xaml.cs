@@ -153,6 +153,7 @@ public partial class ActivityVoyance : ContentPage
         intAnswer = 0;
         intSplitCard1 = 0;
         intFinalPoints = 0;
+        boolRewardGiven = false;
         GlobalVariables.IsAnimationPaused = false;
 
         boolButtonsEnabled = false;

@@ -80,16 +80,25 @@ public sealed class Phone
         return section.Stack.Count > 1 ? section.Stack[^1] : ((IShellContentController)section.CurrentItem).Page;
     });
 
-    /// <summary>Lets the UI thread run what is queued, then creates the handlers the app registered for the page's views.</summary>
+    /// <summary>Lets the UI thread run what is queued, then creates the page's handler and those the app registered for its views.</summary>
     public void Settle(int milliseconds = 50)
     {
         Thread.Sleep(milliseconds);
-        Ui.Invoke(() => CreateAppHandlers(CurrentPage));
+        Ui.Invoke(() =>
+        {
+            CreateAppHandlers(Window.Page!);
+            CreateAppHandlers(CurrentPage);
+        });
     }
 
     void CreateAppHandlers(Element element)
     {
-        if (element is IView view && view.Handler == null)
+        // A page that is shown gets its platform handler, as on a phone.
+        if (element is Page { Handler: null } page)
+        {
+            page.Handler = new PageHandler(Window.Handler!.MauiContext!);
+        }
+        else if (element is IView view && view.Handler == null)
         {
             var context = Window.Handler!.MauiContext!;
             Type? handlerType = context.Services.GetRequiredService<IMauiHandlersFactory>().GetHandlerType(view.GetType());
@@ -130,6 +139,12 @@ public sealed class Phone
                     Print(text, element, names);
                 }
             }
+            foreach (var alert in OpenAlerts())
+            {
+                text.AppendLine("== alert: " + alert.Title);
+                text.AppendLine("  \"" + alert.Message + "\"");
+                text.AppendLine("  Button \"" + alert.Cancel + "\"" + (alert.Accept != null ? "  Button \"" + alert.Accept + "\"" : ""));
+            }
             lock (Toast.Shown)
             {
                 foreach (string toast in Toast.Shown)
@@ -140,6 +155,14 @@ public sealed class Phone
             }
             return text.ToString();
         });
+    }
+
+    static List<Microsoft.Maui.Controls.Internals.AlertArguments> OpenAlerts()
+    {
+        lock (AlertDialogs.Open)
+        {
+            return AlertDialogs.Open.ToList();
+        }
     }
 
     static List<Popup> OpenPopups()
@@ -205,6 +228,12 @@ public sealed class Phone
     {
         Ui.Invoke(() =>
         {
+            var alert = OpenAlerts().LastOrDefault(a => a.Accept == nameOrText || a.Cancel == nameOrText);
+            if (alert != null)
+            {
+                alert.SetResult(alert.Accept == nameOrText);
+                return;
+            }
             var target = Find(nameOrText, e => e is Button or ImageButton || e is View { GestureRecognizers.Count: > 0 })
                 ?? throw new InvalidOperationException("Nothing to tap: " + nameOrText);
             switch (target)

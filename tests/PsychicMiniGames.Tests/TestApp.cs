@@ -36,11 +36,30 @@ public static class TestApp
     {
         _ = Phone;
         GoPastPopups();
-        while (Phone.CurrentPage is not MainPage)
+        // A game is left as a player leaves it: Continue on its result, else back and Exit.
+        for (int i = 0; i < 20 && Phone.CurrentPage is not MainPage; i++)
         {
-            Ui(() => Phone.CurrentPage.Navigation.PopAsync(false));
-            Phone.Wait(100);
+            string shown = Phone.Show();
+            if (shown.Contains("btnContinue "))
+            {
+                Phone.Tap("btnContinue");
+            }
+            else if (shown.Contains("Button \"CONTINUE\""))
+            {
+                Phone.Tap("CONTINUE");
+            }
+            else
+            {
+                Phone.Back();
+                if (Phone.Show().Contains("Button \"Exit\""))
+                {
+                    Phone.Tap("Exit");
+                }
+            }
+            Phone.Wait(500);
+            GoPastPopups();
         }
+        Assert.IsType<MainPage>(Phone.CurrentPage);
         if (Phone.Show().Contains("EditTextEnterName"))
         {
             Phone.Type("EditTextEnterName", "Tester");
@@ -73,12 +92,68 @@ public static class TestApp
     /// <summary>Runs a click handler of the home page, as its event would.</summary>
     public static void Click(string handler) => CallHome(handler, null, EventArgs.Empty);
 
+    /// <summary>Opens the home page's game of that index through Start, Next and Play.</summary>
+    public static Page OpenGame(int index, string page)
+    {
+        GoHome();
+        Phone.Tap("Start");
+        Phone.Wait(600);
+        GoPastPopups();
+        for (int i = 0; i < index; i++)
+        {
+            Phone.Tap("Next");
+        }
+        Phone.Tap("Play");
+        WaitFor("== " + page, 8000);
+        WaitFor("tboxRound Label \"Round 1 of");
+        // The first round's buttons take a moment to fade in.
+        Phone.Wait(2500);
+        return Phone.CurrentPage;
+    }
+
+    /// <summary>Taps the targets in turn, whenever they take a tap, until the result popup shows.</summary>
+    public static string PlayToResult(params string[] targets)
+    {
+        for (int waited = 0; waited < 120000; waited += 200)
+        {
+            string screen = Phone.Show();
+            if (screen.Contains("tboxFinalScore"))
+            {
+                return screen;
+            }
+            foreach (string target in targets)
+            {
+                if (screen.Contains(target + " "))
+                {
+                    Phone.Tap(target);
+                }
+            }
+            Phone.Wait(200);
+        }
+        throw new TimeoutException("No result popup");
+    }
+
+    /// <summary>A number that the screen shows after the given text, such as the final score.</summary>
+    public static int NumberAfter(string screen, string text)
+    {
+        int start = screen.IndexOf(text) + text.Length;
+        return int.Parse(new string(screen.Substring(start).TrimStart().TakeWhile(char.IsDigit).ToArray()));
+    }
+
+    /// <summary>A field of a page, as its code holds it.</summary>
+    public static T Field<T>(object page, string name) => Ui(() =>
+        (T)page.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)!.GetValue(page)!);
+
     /// <summary>Closes every open popup, as tapping its close button would.</summary>
     public static void GoPastPopups() => Ui(() =>
     {
         foreach (var popup in Popup.Open.ToList())
         {
             popup.Close();
+        }
+        foreach (var alert in Microsoft.Maui.AlertDialogs.Open.ToList())
+        {
+            alert.SetResult(false);
         }
     });
 

@@ -44,11 +44,26 @@ namespace Microsoft.Maui
         }
     }
 
-    /// <summary>The app's services, with the animation manager run by the platform's ticker.</summary>
-    class PlatformServices : IServiceProvider
+    /// <summary>The handler a page gets when the platform shows it: it holds the MauiContext.</summary>
+    public class PageHandler : ViewHandler<IView, object>
+    {
+        public PageHandler(IMauiContext context) : base(ViewMapper)
+        {
+            SetMauiContext(context);
+        }
+
+        protected override object CreatePlatformView() => new object();
+    }
+
+    /// <summary>
+    /// The app's services, with the animation manager run by the platform's ticker and the
+    /// platform's alert dialog, which keeps open alerts in AlertDialogs.Open until one is answered.
+    /// </summary>
+    class PlatformServices : IKeyedServiceProvider
     {
         readonly IServiceProvider services;
         readonly Microsoft.Maui.Animations.IAnimationManager animations = new Microsoft.Maui.Animations.AnimationManager(new UiTicker());
+        readonly Func<Page, Microsoft.Maui.Controls.Internals.AlertArguments, Task<bool>> alert = AlertDialogs.Show;
 
         public PlatformServices(IServiceProvider services)
         {
@@ -57,6 +72,34 @@ namespace Microsoft.Maui
 
         public object? GetService(Type serviceType) =>
             serviceType == typeof(Microsoft.Maui.Animations.IAnimationManager) ? animations : services.GetService(serviceType);
+
+        public object? GetKeyedService(Type serviceType, object? serviceKey) =>
+            "Microsoft.Maui.Controls.DisplayAlert".Equals(serviceKey) ? alert : ((IKeyedServiceProvider)services).GetKeyedService(serviceType, serviceKey);
+
+        public object GetRequiredKeyedService(Type serviceType, object? serviceKey) =>
+            GetKeyedService(serviceType, serviceKey) ?? throw new InvalidOperationException("No service " + serviceType);
+    }
+
+    /// <summary>The platform's alert dialogs that are open, the oldest first.</summary>
+    public static class AlertDialogs
+    {
+        public static readonly List<Microsoft.Maui.Controls.Internals.AlertArguments> Open = new();
+
+        internal static Task<bool> Show(Page page, Microsoft.Maui.Controls.Internals.AlertArguments alert)
+        {
+            lock (Open)
+            {
+                Open.Add(alert);
+            }
+            alert.Result.Task.ContinueWith(_ =>
+            {
+                lock (Open)
+                {
+                    Open.Remove(alert);
+                }
+            }, TaskContinuationOptions.ExecuteSynchronously);
+            return alert.Result.Task;
+        }
     }
 
     /// <summary>The platform's ticker: fires about 60 times a second on the UI thread.</summary>
