@@ -92,6 +92,7 @@ namespace mauiNET8PsychicMiniGames
             // fade can be awaited before input is enabled.
             imgRight.Opacity = 0;
             imgRight.IsVisible = true;
+            imgRight.IsEnabled = true;
             await imgRight.FadeTo(1, 500);
 
             boolButtonsEnabled = true;
@@ -159,7 +160,6 @@ namespace mauiNET8PsychicMiniGames
         {
             view.Opacity = 0;
             view.IsVisible = true;
-            view.IsEnabled = true;
 
             await Task.Delay(offset);
 
@@ -170,6 +170,7 @@ namespace mauiNET8PsychicMiniGames
         {
             view.Opacity = 0;
             view.IsVisible = true;
+            view.IsEnabled = true;
 
             await Task.Delay(offset);
 

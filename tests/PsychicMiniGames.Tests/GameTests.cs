@@ -4,7 +4,7 @@ using Xunit;
 namespace PsychicMiniGames.Tests;
 
 /// <summary>A game page as the home page offers it, with the scoring rule its ShowResult applies.</summary>
-public record Game(int Index, string Page, int Rounds, string[] Targets, string[] Cards, int OddsAbove, string Key, string Tag)
+public record Game(int Index, string Page, int Rounds, string[] Cards, int OddsAbove, string Key, string Tag, string Step = "")
 {
     public int[] Stats => Key switch
     {
@@ -20,16 +20,19 @@ public record Game(int Index, string Page, int Rounds, string[] Targets, string[
     public int Points(int score, double multiplier) =>
         Convert.ToInt32((50 + 50 * score + Math.Max(0, score - OddsAbove) * 100 + (score == Rounds ? 500 : 0)) * multiplier);
 
+    /// <summary>What a round taps: the step before the choice where there is one, then any card that takes the tap.</summary>
+    public string[] Targets => Step.Length > 0 ? Cards.Prepend(Step).ToArray() : Cards;
+
     public override string ToString() => Page;
 }
 
 public class GameTests
 {
-    public static readonly Game Voyance = new(0, "ActivityVoyance", 20, new[] { "btn1" }, new[] { "btn1", "btn2", "btn3", "btn4", "btn5" }, 4, "Voyance", "~VO");
-    public static readonly Game Sentience = new(1, "ActivitySentience", 15, new[] { "imgChakra1" }, Enumerable.Range(1, 7).Select(i => "imgChakra" + i).ToArray(), 2, "Sentience", "~ST");
-    public static readonly Game Scence = new(2, "ActivityScence", 12, new[] { "imgTop" }, new[] { "imgTop", "imgLeft", "imgRight", "imgBottom" }, 3, "Scence", "~SC");
-    public static readonly Game Remote = new(4, "ActivityRemote", 8, new[] { "btnArrowR", "imgLocation1" }, new[] { "imgLocation1", "imgLocation2", "imgLocation3" }, 3, "Remote", "~RE");
-    public static readonly Game Influence = new(5, "ActivityInfluence", 20, new[] { "btn1" }, Enumerable.Range(1, 6).Select(i => "btn" + i).ToArray(), 4, "Manifest", "~MA");
+    public static readonly Game Voyance = new(0, "ActivityVoyance", 20, new[] { "btn1", "btn2", "btn3", "btn4", "btn5" }, 4, "Voyance", "~VO");
+    public static readonly Game Sentience = new(1, "ActivitySentience", 15, Enumerable.Range(1, 7).Select(i => "imgChakra" + i).ToArray(), 2, "Sentience", "~ST");
+    public static readonly Game Scence = new(2, "ActivityScence", 12, new[] { "imgTop", "imgLeft", "imgRight", "imgBottom" }, 3, "Scence", "~SC");
+    public static readonly Game Remote = new(4, "ActivityRemote", 8, new[] { "imgLocation1", "imgLocation2", "imgLocation3" }, 3, "Remote", "~RE", "btnArrowR");
+    public static readonly Game Influence = new(5, "ActivityInfluence", 20, Enumerable.Range(1, 6).Select(i => "btn" + i).ToArray(), 4, "Manifest", "~MA");
 
     public static TheoryData<Game> CharmGames => new() { Voyance, Sentience, Scence, Remote, Influence };
 
@@ -44,6 +47,131 @@ public class GameTests
             GlobalVariables.intCharms[0] = GlobalVariables.intCharms[1] = GlobalVariables.intCharms[2] = charms;
             GlobalVariables.SaveCharms();
         });
+    }
+
+    static bool Takes(string screen, string card) =>
+        screen.Split('\n').Any(line => line.StartsWith("  " + card + " ImageButton") && !line.EndsWith("(disabled)"));
+
+    static int Round(string screen) => TestApp.NumberAfter(screen, "tboxRound Label \"Round");
+
+    static int Score(string screen) => TestApp.NumberAfter(screen, "tboxScore Label \"Score");
+
+    [Theory]
+    [MemberData(nameof(CharmGames))]
+    public void AGameEndsInItsResultAndSavesItsScores(Game game)
+    {
+        Ready(1);
+        var data = GlobalVariables.sharedDataService;
+        TestApp.Ui(() =>
+        {
+            game.Stats[0] = 0;
+            game.Stats[1] = 1000;
+            GlobalVariables.intPoints = 0;
+            data.SaveInt("Scores", "TotalPoints", 0);
+        });
+        int games = GlobalVariables.intTotalGames;
+        TestApp.OpenGame(game.Index, game.Page);
+
+        string screen = TestApp.PlayToResult(game.Targets);
+        int score = TestApp.NumberAfter(screen, "tboxFinalScore Label \"FINAL SCORE:");
+        int points = game.Points(score, 1);
+        Assert.Equal(score, Score(screen));
+        Assert.Equal(game.Rounds, Round(screen));
+        Assert.Contains("tboxFinalPoints Label \"TOTAL POINTS:   " + points + "\"", screen);
+        Assert.Equal(1000 + points, TestApp.GetInt("Scores", "TotalPoints" + game.Key));
+        Assert.EndsWith(game.Tag + points, data.GetString("Scores", "PointsHistory", ""));
+        Assert.Equal(games + 1, GlobalVariables.intTotalGames);
+        Assert.True(GlobalVariables.intPoints >= points);
+        Assert.Equal(GlobalVariables.intPoints, TestApp.GetInt("Scores", "TotalPoints"));
+        if (score > 0)
+        {
+            Assert.Equal(score, TestApp.GetInt("Scores", "TopScore" + game.Key));
+        }
+
+        // Continue leads home, where the quick stats show the new top score and total.
+        TestApp.Phone.Tap("btnContinue");
+        TestApp.WaitFor("== MainPage");
+        TestApp.Phone.Tap("Start");
+        TestApp.Phone.Wait(600);
+        TestApp.GoPastPopups();
+        for (int i = 0; i < game.Index; i++)
+        {
+            TestApp.Phone.Tap("Next");
+        }
+        screen = TestApp.Phone.Show();
+        Assert.Contains("tboxQuickHighScore Label \"" + (score > 0 ? score.ToString() : "-") + "\"", screen);
+        Assert.Contains("tboxQuickXP Label \"" + (1000 + points) + "\"", screen);
+    }
+
+    [Theory]
+    [MemberData(nameof(CharmGames))]
+    public void CharmsTheRewardedBonusAndReplay(Game game)
+    {
+        Ready(1);
+        var phone = TestApp.Phone;
+        var page = TestApp.OpenGame(game.Index, game.Page);
+
+        // Abundance doubles this game's points; Guidance leaves two choices.
+        phone.Tap("btnCharmDoublePoints");
+        if (game.Step.Length > 0)
+        {
+            phone.Tap(game.Step);
+            phone.Wait(1000);
+        }
+        phone.Tap("btnCharmSplit");
+        phone.Wait(600);
+        string screen = phone.Show();
+        Assert.True(game.Cards.Count(card => Takes(screen, card)) == 2, screen);
+        Assert.Equal(0, TestApp.GetInt("CharmStats", "5050"));
+        Assert.Equal(0, TestApp.GetInt("CharmStats", "Double"));
+
+        // The Time-Turner replays a missed round: the round counter steps back by one.
+        bool Answerable() => TestApp.Field<bool>(page, "boolButtonsEnabled") && !phone.Show().Contains("tboxFinalScore");
+        for (int i = 0; i < 12 && GlobalVariables.intCharms[0] == 1; i++)
+        {
+            int round = TestApp.Field<int>(page, "intRounds");
+            while (TestApp.Field<int>(page, "intRounds") == round || !Answerable())
+            {
+                if (Answerable())
+                {
+                    TestApp.TapAny(game.Targets);
+                }
+                phone.Wait(200);
+            }
+            if (!TestApp.Field<bool>(page, "boolLastRoundWasHit") && !TestApp.Field<bool>(page, "bool5050"))
+            {
+                int rounds = TestApp.Field<int>(page, "intRounds");
+                phone.Tap("btnCharmTimeTurner");
+                Assert.Equal(rounds - 1, TestApp.Field<int>(page, "intRounds"));
+                Assert.Contains("tboxRound Label \"Round " + (rounds - 1) + " of", phone.Show());
+                Assert.Equal(0, TestApp.GetInt("CharmStats", "TimeTurner"));
+            }
+        }
+        Assert.Equal(0, GlobalVariables.intCharms[0]);
+
+        screen = TestApp.PlayToResult(game.Targets);
+        int points = game.Points(TestApp.NumberAfter(screen, "tboxFinalScore Label \"FINAL SCORE:"), 2);
+        Assert.Contains("tboxMultiplayer Label \"2x\"", screen);
+        Assert.Contains("tboxFinalPoints Label \"TOTAL POINTS:   " + points + "\"", screen);
+
+        // The rewarded video adds the points once more.
+        TestApp.WaitFor("btnPlayRewarded ImageButton");
+        int before = GlobalVariables.intPoints;
+        phone.Tap("btnPlayRewarded");
+        Assert.Contains("== toast: " + points + " Bonus Points awarded!", phone.Show());
+        Assert.Equal(before + points, GlobalVariables.intPoints);
+        phone.Tap("btnPlayRewarded");
+        Assert.Equal(before + points, GlobalVariables.intPoints);
+
+        phone.Tap("btnReplay");
+        screen = TestApp.WaitFor("tboxRound Label \"Round 1 of " + game.Rounds + "\"", 3000);
+        Assert.Equal(0, Score(screen));
+        Assert.DoesNotContain("tboxFinalScore", screen);
+        if (game != Influence)
+        {
+            phone.Wait(300);
+            Assert.True(TestApp.Ui(() => TestApp.Field<ImageButton>(page, "btnPlayRewarded").IsEnabled));
+        }
     }
 
     [Theory]

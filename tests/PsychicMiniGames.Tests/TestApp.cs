@@ -121,23 +121,35 @@ public static class TestApp
             {
                 return screen;
             }
-            foreach (string target in targets)
-            {
-                if (screen.Contains(target + " "))
-                {
-                    Phone.Tap(target);
-                }
-            }
+            TapAny(targets);
             Phone.Wait(200);
         }
         throw new TimeoutException("No result popup");
     }
 
-    /// <summary>A number that the screen shows after the given text, such as the final score.</summary>
+    /// <summary>Taps each target that is on the screen; one that a tap before it took away is passed over.</summary>
+    public static void TapAny(params string[] targets)
+    {
+        foreach (string target in targets)
+        {
+            if (Phone.Show().Contains("  " + target + " "))
+            {
+                try
+                {
+                    Phone.Tap(target);
+                }
+                catch (InvalidOperationException)
+                {
+                }
+            }
+        }
+    }
+
+    /// <summary>The number that the screen shows after the given text, such as the final score.</summary>
     public static int NumberAfter(string screen, string text)
     {
         int start = screen.IndexOf(text) + text.Length;
-        return int.Parse(new string(screen.Substring(start).TrimStart().TakeWhile(char.IsDigit).ToArray()));
+        return int.Parse(new string(screen.Substring(start).TrimStart(' ', ':').TakeWhile(char.IsDigit).ToArray()));
     }
 
     /// <summary>A field of a page, as its code holds it.</summary>
