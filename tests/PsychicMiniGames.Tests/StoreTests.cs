@@ -157,6 +157,10 @@ public class StoreTests
         SetPoints(100);
         TestApp.Ui(() =>
         {
+            foreach (var stats in new[] { GlobalVariables.statsSentience, GlobalVariables.statsScence, GlobalVariables.statsRemote, GlobalVariables.statsCognizance, GlobalVariables.statsManifest })
+            {
+                stats[1] = 0;
+            }
             GlobalVariables.statsVoyance[1] = 3000;
             GlobalVariables.intSpentPoints = 1000;
         });
