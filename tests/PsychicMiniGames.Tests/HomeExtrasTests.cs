@@ -11,15 +11,7 @@ public class HomeExtrasTests
 
     static string LastIntent => Context.StartedIntents[^1].Data!.ToString();
 
-    static void OpenBonuses()
-    {
-        TestApp.GoHome();
-        TestApp.Phone.Tap("Intuition Points");
-        TestApp.Phone.Wait(600);
-        TestApp.GoPastPopups();
-        TestApp.Phone.Tap("Bonuses");
-        TestApp.WaitFor("tboxCurrentMultiplier");
-    }
+    static void OpenBonuses() => TestApp.OpenPointsScreen("Bonuses", "tboxCurrentMultiplier");
 
     [Fact]
     public void LeaderboardsShowMonthlyAndAllTimeScoresAndNeedTheInternet()
@@ -58,21 +50,13 @@ public class HomeExtrasTests
         data.SaveBool("Challenges", "RedeemFirst", true);
         data.DeleteEntry("Challenges", "shownboolCH_RedeemFirst");
         var phone = TestApp.Phone;
-        phone.Tap("Intuition Points");
-        phone.Wait(600);
-        TestApp.GoPastPopups();
-        phone.Tap("Challenges");
-        string screen = TestApp.WaitFor("'Redeem points'");
+        TestApp.OpenPointsScreen("Challenges", "'Redeem points'");
+        string screen = phone.Show();
         Assert.Contains("checkBoxRedeemFirst CheckBox [x]", screen);
         Assert.True(data.GetBoolean("Challenges", "shownboolCH_RedeemFirst", false));
         phone.Tap("btnChallengeUnlockedClose");
 
-        TestApp.GoHome();
-        phone.Tap("Intuition Points");
-        phone.Wait(600);
-        TestApp.GoPastPopups();
-        phone.Tap("Challenges");
-        phone.Wait(100);
+        TestApp.OpenPointsScreen("Challenges", "checkBoxRedeemFirst CheckBox [x]");
         Assert.DoesNotContain("tboxChallengeName", phone.Show());
 
         TestApp.GoHome();

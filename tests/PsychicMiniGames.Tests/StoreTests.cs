@@ -14,15 +14,7 @@ public class StoreTests
         GlobalVariables.intSpentPoints = 0;
     });
 
-    static void OpenStore()
-    {
-        TestApp.GoHome();
-        TestApp.Phone.Tap("Intuition Points");
-        TestApp.Phone.Wait(600);
-        TestApp.GoPastPopups();
-        TestApp.Phone.Tap("Store");
-        TestApp.WaitFor("tboxTimeturnerTitle");
-    }
+    static void OpenStore() => TestApp.OpenPointsScreen("Store", "tboxTimeturnerTitle");
 
     [Fact]
     public void WatchingTheRewardedAdAdds200Points()

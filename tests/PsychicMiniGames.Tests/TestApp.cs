@@ -92,6 +92,17 @@ public static class TestApp
     /// <summary>Runs a click handler of the home page, as its event would.</summary>
     public static void Click(string handler) => CallHome(handler, null, EventArgs.Empty);
 
+    /// <summary>Opens a screen of the home page's Intuition Points menu and waits for what it shows.</summary>
+    public static void OpenPointsScreen(string button, string shows)
+    {
+        GoHome();
+        Phone.Tap("Intuition Points");
+        Phone.Wait(600);
+        GoPastPopups();
+        Phone.Tap(button);
+        WaitFor(shows);
+    }
+
     /// <summary>Opens the home page's game of that index through Start, Next and Play.</summary>
     public static Page OpenGame(int index, string page)
     {

@@ -176,39 +176,44 @@ namespace Com.Google.Android.Gms.Ads.Rewarded
 
 namespace Com.Google.Android.Gms.Ads.JavaSide
 {
-    /// <summary>Java-side InterstitialAd: its static load answers the callback's onAdLoaded later.</summary>
-    [Register("com/google/android/gms/ads/interstitial/InterstitialAd")]
-    class InterstitialAdClass : IJavaClass
+    /// <summary>A Java-side ad class: its static load answers the callback's onAdLoaded later with a new ad.</summary>
+    abstract class AdClass : IJavaClass
     {
+        readonly string loadedSignature;
+        readonly Func<Java.Lang.Object> newAd;
+
+        protected AdClass(string loadedSignature, Func<Java.Lang.Object> newAd)
+        {
+            this.loadedSignature = loadedSignature;
+            this.newAd = newAd;
+        }
+
         public object? Invoke(string name, string signature, object? self, object?[] args)
         {
             if (name != "load")
             {
-                throw new MissingMethodException("InterstitialAd", name);
+                throw new MissingMethodException(GetType().Name, name);
             }
             var callback = args[3] ?? throw new NullReferenceException("callback");
-            System.Console.WriteLine("InterstitialAd: load " + args[1]);
-            global::Android.Device.Post(() => JavaClasses.CallManaged(callback, "onAdLoaded",
-                "(Lcom/google/android/gms/ads/interstitial/InterstitialAd;)V", new Interstitial.InterstitialAd()));
+            System.Console.WriteLine(GetType().Name + ": load " + args[1]);
+            global::Android.Device.Post(() => JavaClasses.CallManaged(callback, "onAdLoaded", loadedSignature, newAd()));
             return null;
         }
     }
 
-    /// <summary>Java-side RewardedAd: its static load answers the callback's onAdLoaded later.</summary>
-    [Register("com/google/android/gms/ads/rewarded/RewardedAd")]
-    class RewardedAdClass : IJavaClass
+    [Register("com/google/android/gms/ads/interstitial/InterstitialAd")]
+    class InterstitialAdClass : AdClass
     {
-        public object? Invoke(string name, string signature, object? self, object?[] args)
+        public InterstitialAdClass() : base("(Lcom/google/android/gms/ads/interstitial/InterstitialAd;)V", () => new Interstitial.InterstitialAd())
         {
-            if (name != "load")
-            {
-                throw new MissingMethodException("RewardedAd", name);
-            }
-            var callback = args[3] ?? throw new NullReferenceException("callback");
-            System.Console.WriteLine("RewardedAd: load " + args[1]);
-            global::Android.Device.Post(() => JavaClasses.CallManaged(callback, "onAdLoaded",
-                "(Lcom/google/android/gms/ads/rewarded/RewardedAd;)V", new Rewarded.RewardedAd()));
-            return null;
+        }
+    }
+
+    [Register("com/google/android/gms/ads/rewarded/RewardedAd")]
+    class RewardedAdClass : AdClass
+    {
+        public RewardedAdClass() : base("(Lcom/google/android/gms/ads/rewarded/RewardedAd;)V", () => new Rewarded.RewardedAd())
+        {
         }
     }
 }
