@@ -2,12 +2,10 @@
 // every Java.Lang.Object gets a handle from one table, and JNI calls made by class name and
 // signature are sent to Java-side stand-in classes registered under that name (JavaClasses).
 using System.Collections.Concurrent;
-using System.Reflection;
-using Android.Runtime;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable, Java.Interop.IJavaPeerable
+    public class Object : IDisposable
     {
         static long nextHandle;
         static readonly ConcurrentDictionary<IntPtr, object> table = new();
@@ -15,11 +13,6 @@ namespace Java.Lang
         public Object()
         {
             Handle = Register(this);
-        }
-
-        protected Object(IntPtr handle, JniHandleOwnership transfer)
-        {
-            Handle = handle;
         }
 
         public IntPtr Handle { get; private set; }
@@ -36,8 +29,6 @@ namespace Java.Lang
             handle != IntPtr.Zero && table.TryGetValue(handle, out var value) ? value : null;
 
         internal static void Release(IntPtr handle) => table.TryRemove(handle, out _);
-
-        public static T? GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class => Lookup(handle) as T;
 
         public virtual void Dispose()
         {
@@ -61,13 +52,6 @@ namespace Java.Lang
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership
-    {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2
-    }
-
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
     public sealed class RegisterAttribute : Attribute
     {
@@ -97,8 +81,6 @@ namespace Android.Runtime
     public static class JNIEnv
     {
         public static IntPtr NewString(string? value) => value == null ? IntPtr.Zero : new Java.Lang.String(value).Handle;
-
-        public static string? GetString(IntPtr handle, JniHandleOwnership transfer) => Java.Lang.Object.Lookup(handle)?.ToString();
 
         public static void DeleteLocalRef(IntPtr handle) => Java.Lang.Object.Release(handle);
     }

@@ -9,11 +9,6 @@ namespace Java.Interop
     public readonly struct JniArgumentValue
     {
         public JniArgumentValue(IntPtr value) { Value = value; }
-        public JniArgumentValue(int value) { Value = value; }
-        public JniArgumentValue(long value) { Value = (IntPtr)value; }
-        public JniArgumentValue(bool value) { Value = value ? 1 : 0; }
-        public JniArgumentValue(float value) { Value = BitConverter.SingleToInt32Bits(value); }
-        public JniArgumentValue(double value) { Value = (IntPtr)BitConverter.DoubleToInt64Bits(value); }
 
         public IntPtr Value { get; }
     }
@@ -37,21 +32,8 @@ namespace Java.Interop
             .Where(t => typeof(IJavaClass).IsAssignableFrom(t) && t.GetCustomAttribute<RegisterAttribute>() != null)
             .ToDictionary(t => t.GetCustomAttribute<RegisterAttribute>()!.Name, t => (IJavaClass)Activator.CreateInstance(t, true)!);
 
-        public static void Register(string jniName, IJavaClass javaClass)
-        {
-            lock (classes)
-            {
-                classes[jniName] = javaClass;
-            }
-        }
-
-        public static IJavaClass Find(string jniName)
-        {
-            lock (classes)
-            {
-                return classes.TryGetValue(jniName, out var javaClass) ? javaClass : throw new JavaClassNotFoundException(jniName);
-            }
-        }
+        public static IJavaClass Find(string jniName) =>
+            classes.TryGetValue(jniName, out var javaClass) ? javaClass : throw new JavaClassNotFoundException(jniName);
 
         /// <summary>Calls, from the Java side, the managed method registered with that Java name and signature.</summary>
         public static object? CallManaged(object target, string name, string signature, params object?[] args)
@@ -64,18 +46,6 @@ namespace Java.Interop
                     if (register != null && register.Name == name && register.Signature == signature)
                     {
                         return method.Invoke(target, args);
-                    }
-                }
-                foreach (var iface in type.GetInterfaces())
-                {
-                    var map = type.GetInterfaceMap(iface);
-                    for (int i = 0; i < map.InterfaceMethods.Length; i++)
-                    {
-                        var register = map.InterfaceMethods[i].GetCustomAttribute<RegisterAttribute>();
-                        if (register != null && register.Name == name && register.Signature == signature)
-                        {
-                            return map.TargetMethods[i].Invoke(target, args);
-                        }
                     }
                 }
             }
@@ -119,17 +89,11 @@ namespace Java.Interop
         public JniPeerMembers(string jniPeerTypeName, Type managedPeerType)
         {
             JniPeerTypeName = jniPeerTypeName;
-            ManagedPeerType = managedPeerType;
             StaticMethods = new JniStaticMethods(this);
-            InstanceMethods = new JniInstanceMethods(this);
-            InstanceFields = new JniInstanceFields(this);
         }
 
         public string JniPeerTypeName { get; }
-        public Type ManagedPeerType { get; }
         public JniStaticMethods StaticMethods { get; }
-        public JniInstanceMethods InstanceMethods { get; }
-        public JniInstanceFields InstanceFields { get; }
 
         internal unsafe object? Call(string encodedMember, object? self, JniArgumentValue* args)
         {
@@ -138,14 +102,6 @@ namespace Java.Interop
             string signature = encodedMember.Substring(dot + 1);
             return JavaClasses.Find(JniPeerTypeName).Invoke(name, signature, self, JavaClasses.ReadArguments(signature, args));
         }
-
-        internal static IntPtr ToHandle(object? value) => value switch
-        {
-            null => IntPtr.Zero,
-            Java.Lang.Object o => o.Handle,
-            string s => new Java.Lang.String(s).Handle,
-            _ => Java.Lang.Object.Register(value),
-        };
     }
 
     public unsafe class JniStaticMethods
@@ -158,70 +114,5 @@ namespace Java.Interop
         }
 
         public void InvokeVoidMethod(string encodedMember, JniArgumentValue* args) => members.Call(encodedMember, null, args);
-
-        public JniObjectReference InvokeObjectMethod(string encodedMember, JniArgumentValue* args) =>
-            new(JniPeerMembers.ToHandle(members.Call(encodedMember, null, args)));
-
-        public int InvokeInt32Method(string encodedMember, JniArgumentValue* args) => Convert.ToInt32(members.Call(encodedMember, null, args));
-
-        public bool InvokeBooleanMethod(string encodedMember, JniArgumentValue* args) => Convert.ToBoolean(members.Call(encodedMember, null, args));
-    }
-
-    public unsafe class JniInstanceMethods
-    {
-        readonly JniPeerMembers members;
-
-        internal JniInstanceMethods(JniPeerMembers members)
-        {
-            this.members = members;
-        }
-
-        public void InvokeAbstractVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => members.Call(encodedMember, self, args);
-
-        public void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => members.Call(encodedMember, self, args);
-
-        public void InvokeNonvirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => members.Call(encodedMember, self, args);
-
-        public JniObjectReference InvokeAbstractObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) =>
-            new(JniPeerMembers.ToHandle(members.Call(encodedMember, self, args)));
-
-        public JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) =>
-            new(JniPeerMembers.ToHandle(members.Call(encodedMember, self, args)));
-
-        public JniObjectReference InvokeNonvirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) =>
-            new(JniPeerMembers.ToHandle(members.Call(encodedMember, self, args)));
-
-        public int InvokeAbstractInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => Convert.ToInt32(members.Call(encodedMember, self, args));
-
-        public int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => Convert.ToInt32(members.Call(encodedMember, self, args));
-
-        public bool InvokeAbstractBooleanMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* args) => Convert.ToBoolean(members.Call(encodedMember, self, args));
-    }
-
-    public class JniInstanceFields
-    {
-        readonly JniPeerMembers members;
-
-        internal JniInstanceFields(JniPeerMembers members)
-        {
-            this.members = members;
-        }
-
-        public JniObjectReference GetObjectValue(string encodedMember, IJavaPeerable self) =>
-            new(JniPeerMembers.ToHandle(JavaClasses.Find(members.JniPeerTypeName).Invoke(encodedMember, "field", self, Array.Empty<object?>())));
-    }
-
-    public readonly struct JniObjectReference
-    {
-        public JniObjectReference(IntPtr handle)
-        {
-            Handle = handle;
-        }
-
-        public IntPtr Handle { get; }
-    }
-
-    public interface IJavaPeerable
-    {
     }
 }
