@@ -133,13 +133,11 @@ public class HomePageTests
 
         phone.Tap("Intuition Points");
         TestApp.WaitFor("Button \"Store\"");
-        phone.Wait(600);
+        TestApp.WaitUntilGone("tboxTitle");
         phone.Tap("Store");
-        phone.Wait(600);
+        TestApp.WaitUntilGone("Button \"Store\"");
         Assert.True(phone.Back());
-        phone.Wait(600);
-        string screen = phone.Show();
+        string screen = TestApp.WaitUntilGone("tboxTimeturnerTitle");
         Assert.Contains("Button \"Store\"", screen);
-        Assert.DoesNotContain("tboxTimeturnerTitle", screen);
     }
 }

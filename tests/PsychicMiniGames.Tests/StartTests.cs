@@ -17,12 +17,11 @@ public class StartTests
         phone.Tap("Options");
         string options = TestApp.WaitFor("toggleSound Button");
         Assert.Contains("btnBack Button \"Back\"", options);
-        phone.Wait(700);
+        // Back is for the menu once the home layout has faded out.
+        TestApp.WaitUntilGone("tboxTitle");
 
         Assert.True(phone.Back());
-        phone.Wait(700);
-        Assert.Contains("Button \"Start\"", phone.Show());
-        Assert.DoesNotContain("toggleSound", phone.Show());
+        Assert.Contains("Button \"Start\"", TestApp.WaitUntilGone("toggleSound"));
     }
 
     [Fact]

@@ -193,6 +193,19 @@ public static class TestApp
         return screen;
     }
 
+    /// <summary>Waits until the screen no longer shows the text, up to the time given.</summary>
+    public static string WaitUntilGone(string text, int milliseconds = 5000)
+    {
+        string screen = Phone.Show();
+        for (int waited = 0; screen.Contains(text) && waited < milliseconds; waited += 100)
+        {
+            Phone.Wait(100);
+            screen = Phone.Show();
+        }
+        Assert.DoesNotContain(text, screen);
+        return screen;
+    }
+
     /// <summary>The value the device keeps for a key of a library, as the app would read it.</summary>
     public static int GetInt(string library, string key) => GlobalVariables.sharedDataService.GetInt(library, key, -1);
 }
