@@ -3,7 +3,7 @@ using AndroidHost;
 
 var screen = Console.Out;
 var phone = Phone.Start();
-screen.WriteLine("started; commands: show, tap X, type X text, back, sleep, resume, wait N, quit");
+screen.WriteLine("started; commands: show, tap X, type X text, back, sleep, resume, wait N, mediation, quit");
 string? line;
 while ((line = Console.ReadLine()) != null)
 {
@@ -36,6 +36,9 @@ while ((line = Console.ReadLine()) != null)
                 break;
             case "wait":
                 phone.Wait(int.Parse(words[1]));
+                break;
+            case "mediation":
+                MediationExample.Run(phone, screen);
                 break;
             case "quit":
                 return;

@@ -125,6 +125,12 @@ namespace Android.Views
         Fullscreen = 0x400
     }
 
+    public class View : Java.Lang.Object
+    {
+        /// <summary>The user taps the view; true if it handled the tap.</summary>
+        public virtual bool PerformClick() => false;
+    }
+
     public class Window : Java.Lang.Object
     {
         public WindowManagerFlags Flags { get; private set; }

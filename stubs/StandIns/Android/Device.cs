@@ -53,6 +53,8 @@ namespace Android.OS
         public ICollection<string> KeySet() => values.Keys;
 
         public string? GetString(string key) => values.TryGetValue(key, out var value) ? value : null;
+
+        public void PutString(string key, string? value) => values[key] = value;
     }
 }
 

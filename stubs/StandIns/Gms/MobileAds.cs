@@ -38,6 +38,10 @@ namespace Com.Google.Android.Gms.Ads
 
     public class RequestConfiguration : Java.Lang.Object
     {
+        public const int TagForChildDirectedTreatmentUnspecified = -1;
+        public const int TagForChildDirectedTreatmentFalse = 0;
+        public const int TagForChildDirectedTreatmentTrue = 1;
+
         public class Builder : Java.Lang.Object
         {
             public RequestConfiguration Build() => new();
@@ -77,7 +81,9 @@ namespace Com.Google.Android.Gms.Ads
 
     public class AdError : Java.Lang.Object
     {
+        public int Code { get; init; }
         public string Message { get; init; } = "";
+        public string Domain { get; init; } = "";
 
         public override string ToString() => Message;
     }
@@ -196,7 +202,7 @@ namespace Com.Google.Android.Gms.Ads.JavaSide
             }
             var callback = args[3] ?? throw new NullReferenceException("callback");
             System.Console.WriteLine(GetType().Name + ": load " + args[1]);
-            global::Android.Device.Post(() => JavaClasses.CallManaged(callback, "onAdLoaded", loadedSignature, newAd()));
+            global::Android.Device.Post(() => JavaClasses.Call(callback, "onAdLoaded", loadedSignature, newAd()));
             return null;
         }
     }

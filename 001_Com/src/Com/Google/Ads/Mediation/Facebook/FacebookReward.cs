@@ -125,7 +125,7 @@ namespace Com.Google.Ads.Mediation.Facebook
                     var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);
                     // Takes ownership of the returned local reference and frees it after copying;
                     // the result is null when Java returns null.
-                    return global::Android.Runtime.JNIEnv.GetString (__rm.Handle, Android.Runtime.JniHandleOwnership.TransferLocalRef)!;
+                    return global::Android.Runtime.JNIEnv.GetString (__rm.Handle, global::Android.Runtime.JniHandleOwnership.TransferLocalRef)!;
                 } finally {
                 }
             }
