@@ -253,11 +253,9 @@ namespace Android.Runtime
 
         static object? CallMethod(IntPtr handle, IntPtr methodId, params IntPtr[] args)
         {
-            string member = (string)Java.Lang.Object.Lookup(methodId)!;
-            int dot = member.IndexOf('.');
+            var (name, signature) = JavaClasses.Member((string)Java.Lang.Object.Lookup(methodId)!);
             object self = Java.Lang.Object.Lookup(handle)!;
-            return JavaClasses.Find(JavaClasses.ClassNames(self).First()).Invoke(member.Substring(0, dot), member.Substring(dot + 1), self,
-                args.Select(Java.Lang.Object.Lookup).ToArray());
+            return JavaClasses.Find(JavaClasses.ClassNames(self).First()).Invoke(name, signature, self, args.Select(Java.Lang.Object.Lookup).ToArray());
         }
     }
 

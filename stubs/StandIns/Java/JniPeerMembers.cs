@@ -168,6 +168,13 @@ namespace Java.Interop
             return result is IntPtr handle ? FromHandle(handle) : result;
         }
 
+        /// <summary>The name and signature (or field type) of a member named "name.signature".</summary>
+        internal static (string Name, string Signature) Member(string encodedMember)
+        {
+            int dot = encodedMember.IndexOf('.');
+            return (encodedMember.Substring(0, dot), encodedMember.Substring(dot + 1));
+        }
+
         /// <summary>What the Java side gets for a handle: a string for a Java string, else the object.</summary>
         internal static object? FromHandle(IntPtr handle) =>
             Java.Lang.Object.Lookup(handle) is Java.Lang.String s ? s.Value : Java.Lang.Object.Lookup(handle);
@@ -228,9 +235,7 @@ namespace Java.Interop
         /// <summary>Runs a member of the Java-side class: on the Java object behind self (its own class), or static.</summary>
         internal unsafe object? Call(string encodedMember, Java.Lang.Object? self, JniArgumentValue* args)
         {
-            int dot = encodedMember.IndexOf('.');
-            string name = encodedMember.Substring(0, dot);
-            string signature = encodedMember.Substring(dot + 1);
+            var (name, signature) = JavaClasses.Member(encodedMember);
             object? target = self == null ? null : Java.Lang.Object.Lookup(self.Handle);
             string className = target is JavaInstance instance ? instance.ClassName : JniPeerTypeName;
             return JavaClasses.Find(className).Invoke(name, signature, target, JavaClasses.ReadArguments(signature, args));
@@ -300,8 +305,8 @@ namespace Java.Interop
         /// <summary>Reads a static field, named "name.type".</summary>
         public JniObjectReference GetObjectValue(string encodedMember)
         {
-            int dot = encodedMember.IndexOf('.');
-            return new(JniPeerMembers.ToHandle(JavaClasses.Find(members.JniPeerTypeName).Invoke(encodedMember.Substring(0, dot), encodedMember.Substring(dot + 1), null, Array.Empty<object?>())));
+            var (name, type) = JavaClasses.Member(encodedMember);
+            return new(JniPeerMembers.ToHandle(JavaClasses.Find(members.JniPeerTypeName).Invoke(name, type, null, Array.Empty<object?>())));
         }
     }
 }
