@@ -1,6 +1,6 @@
 // The example of the mediation adapter binding (001_Com): on the started phone, it does what Google
 // Mobile Ads does with the Meta adapter that the app ships, one job a line, and prints what came back.
-// Run it with the host's `mediation` command.
+// Run it with the host's `mediation` command. Ads are shown on the UI thread, as the app would show them.
 using Android.OS;
 using Com.Google.Ads.Mediation.Facebook;
 using Com.Google.Android.Gms.Ads.Mediation;
@@ -31,13 +31,13 @@ public static class MediationExample
         ((IMediationBannerAd)banner.Ad!).View!.PerformClick();
         Print(phone, screen, "banner", banner);
         var interstitial = Load(phone, callback => adapter.LoadRtbInterstitialAd(new MediationInterstitialAdConfiguration(context, bid, serverParameters, -1), callback));
-        ((IMediationInterstitialAd)interstitial.Ad!).ShowAd(context);
+        phone.Ui.Invoke(() => ((IMediationInterstitialAd)interstitial.Ad!).ShowAd(context));
         Print(phone, screen, "interstitial", interstitial);
         var rewarded = Load(phone, callback => adapter.LoadRtbRewardedAd(new MediationRewardedAdConfiguration(context, bid, serverParameters, -1), callback));
-        ((IMediationRewardedAd)rewarded.Ad!).ShowAd(context);
+        phone.Ui.Invoke(() => ((IMediationRewardedAd)rewarded.Ad!).ShowAd(context));
         Print(phone, screen, "rewarded", rewarded);
         var rewardedInterstitial = Load(phone, callback => adapter.LoadRtbRewardedInterstitialAd(new MediationRewardedAdConfiguration(context, bid, serverParameters, -1), callback));
-        ((IMediationRewardedAd)rewardedInterstitial.Ad!).ShowAd(context);
+        phone.Ui.Invoke(() => ((IMediationRewardedAd)rewardedInterstitial.Ad!).ShowAd(context));
         Print(phone, screen, "rewarded interstitial", rewardedInterstitial);
 
         var error = FacebookMediationAdapter.GetAdError(new Com.Facebook.Ads.AdError(Com.Facebook.Ads.AdError.NoFillErrorCode, "No fill"));

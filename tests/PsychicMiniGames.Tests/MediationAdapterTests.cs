@@ -65,19 +65,24 @@ public class MediationAdapterTests
         Assert.Equal(new[] { "loaded FacebookRtbBannerAd", "impression", "clicked" }, banner.Events);
 
         var interstitial = Load(callback => adapter.LoadRtbInterstitialAd(new MediationInterstitialAdConfiguration(Context, "bid", placement, -1), callback));
-        Assert.IsType<FacebookRtbInterstitialAd>(interstitial.Ad).ShowAd(Context);
-        ((FacebookRtbInterstitialAd)interstitial.Ad!).ShowAd(Context);
+        // Shows come on the UI thread, as the app's would, so the ad's own later calls come after them.
+        var shown = Assert.IsType<FacebookRtbInterstitialAd>(interstitial.Ad);
+        TestApp.Ui(() =>
+        {
+            shown.ShowAd(Context);
+            shown.ShowAd(Context);
+        });
         TestApp.Phone.Wait(100);
         Assert.Equal(new[] { "loaded FacebookRtbInterstitialAd", "failed to show: 110 Failed to present ad.", "opened", "impression", "closed" }, interstitial.Events);
 
         string[] rewardedEvents = { "opened", "video start", "impression", "video complete", "reward 1 ", "closed" };
         var rewarded = Load(callback => adapter.LoadRtbRewardedAd(new MediationRewardedAdConfiguration(Context, "bid", placement, -1), callback));
-        Assert.IsType<FacebookRewardedAd>(rewarded.Ad).ShowAd(Context);
+        TestApp.Ui(() => Assert.IsType<FacebookRewardedAd>(rewarded.Ad).ShowAd(Context));
         TestApp.Phone.Wait(100);
         Assert.Equal(rewardedEvents.Prepend("loaded FacebookRewardedAd"), rewarded.Events);
 
         var rewardedInterstitial = Load(callback => adapter.LoadRtbRewardedInterstitialAd(new MediationRewardedAdConfiguration(Context, "bid", placement, -1), callback));
-        Assert.IsType<FacebookRewardedInterstitialAd>(rewardedInterstitial.Ad).ShowAd(Context);
+        TestApp.Ui(() => Assert.IsType<FacebookRewardedInterstitialAd>(rewardedInterstitial.Ad).ShowAd(Context));
         TestApp.Phone.Wait(100);
         Assert.Equal(rewardedEvents.Prepend("loaded FacebookRewardedInterstitialAd"), rewardedInterstitial.Events);
     }
