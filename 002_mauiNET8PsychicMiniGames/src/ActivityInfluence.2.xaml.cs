@@ -484,6 +484,7 @@ public partial class ActivityInfluence : ContentPage
 		 	tboxBTO.Text = "+" + ((intScore - 4) * 100).ToString();
 		 	intFinalPoints = intFinalPoints + ((intScore - 4) * 100);
 		}
+		else { tboxBTO.Text = "-"; }
 
 		// A score of 20 earns a flat +500 bonus before any multiplier is applied.
 		if(intScore == 20)
@@ -491,6 +492,7 @@ public partial class ActivityInfluence : ContentPage
 		 	tboxPerfect.Text = "+500";
 		 	intFinalPoints = intFinalPoints + 500;
 		}
+		else { tboxPerfect.Text = "-"; }
 
 		// Multipliers stack by multiplication. With a base of 1.5, double-points day and the
 		// charm, the factor becomes 6, so 550 becomes 3300.

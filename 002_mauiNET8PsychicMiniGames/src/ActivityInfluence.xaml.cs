@@ -162,6 +162,7 @@ public partial class ActivityInfluence : ContentPage
 		AnimationFirstEntry();
 		CallInterstitial();
 		PlaySound(GlobalVariables.FXReward, 1, 0);
+		CallRewarded();
 
 		imgSparks.IsVisible = false;
 		imgRearGlow.IsVisible = false;

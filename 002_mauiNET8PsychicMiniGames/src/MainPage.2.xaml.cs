@@ -174,7 +174,7 @@ public partial class MainPage : ContentPage
         {
             // The streak adds 0.1 per consecutive day on top of 1 and stops at 2. For example, 4
             // days gives 1.4, and any streak of 10 or more days gives 2.
-            GlobalVariables.dblMultiplier = 1 + (0.1 * intDaysInRow);
+            GlobalVariables.dblMultiplier = Math.Round(1 + (0.1 * intDaysInRow), 1);
             if (GlobalVariables.dblMultiplier > 2)
             {
                 GlobalVariables.dblMultiplier = 2;
@@ -367,9 +367,9 @@ public partial class MainPage : ContentPage
                     }
                     GlobalVariables.SaveCharms();
                     LoadCharmNumbers();
-                    // Any successful redeem marks the first-redeem challenge as done and saves it.
-                    GlobalVariables.boolCH_RedeemFirst = true;
-                    GlobalVariables.SaveChallenges();
+                    // Any successful redeem marks the first-redeem challenge as done, saves it and
+                    // pays its 1,000 once.
+                    CheckRedemption(false);
                 }
                 else
                 {
@@ -410,8 +410,7 @@ public partial class MainPage : ContentPage
                     GlobalVariables.intCharms[2] = 5;
                     GlobalVariables.SaveCharms();
                     LoadCharmNumbers();
-                    GlobalVariables.boolCH_RedeemFirst = true;
-                    GlobalVariables.SaveChallenges();
+                    CheckRedemption(false);
                 }
                 else
                 {

@@ -58,6 +58,7 @@ public partial class MainPage : ContentPage
 			boolButtonsEnabled = true;
 			SetAdActions();
 			requestRating();
+			if (GlobalVariables.boolDoublePointsDay || GlobalVariables.boolDiscountDay) StartCountdownTimer();
 		}
 	}
 
@@ -69,11 +70,20 @@ public partial class MainPage : ContentPage
 		if (GlobalVariables.boolOnline && await sharedFirebaseService.LoginUser() && await sharedFirebaseService.CheckOffers(DateTime.UtcNow))
 		{
 			FadeInOfferBox();
-			timerCountdownTimer = new System.Timers.Timer(1000);
-			// The tick changes labels, so it is handed to the UI thread.
-			timerCountdownTimer.Elapsed += (sender, e) => Dispatcher.Dispatch(() => CountdownTimerTick(sender, e));
-			timerCountdownTimer.Start();
+			StartCountdownTimer();
 		}
+	}
+
+	/// <summary>
+	/// Counts the offer down each second; PageExit stops it, and the return from a game starts it
+	/// again while the offer day is on.
+	/// </summary>
+	private void StartCountdownTimer()
+	{
+		timerCountdownTimer = new System.Timers.Timer(1000);
+		// The tick changes labels, so it is handed to the UI thread.
+		timerCountdownTimer.Elapsed += (sender, e) => Dispatcher.Dispatch(() => CountdownTimerTick(sender, e));
+		timerCountdownTimer.Start();
 	}
 
 	private void PlaySound(int soundId, float volume = 1)

@@ -167,11 +167,34 @@ public class GameTests
         screen = TestApp.WaitFor("tboxRound Label \"Round 1 of " + game.Rounds + "\"", 3000);
         Assert.Equal(0, Score(screen));
         Assert.DoesNotContain("tboxFinalScore", screen);
-        if (game != Influence)
-        {
-            phone.Wait(300);
-            Assert.True(TestApp.Ui(() => TestApp.Field<ImageButton>(page, "btnPlayRewarded").IsEnabled));
-        }
+        phone.Wait(300);
+        Assert.True(TestApp.Ui(() => TestApp.Field<ImageButton>(page, "btnPlayRewarded").IsEnabled));
+    }
+
+    /// <summary>A draw that always gives the same number, so each round's answer is known.</summary>
+    class Draws(int number) : Random
+    {
+        public override int Next(int minValue, int maxValue) => number;
+    }
+
+    [Fact]
+    public void AManifestationReplayShowsOnlyTheBonusesItsOwnGameEarned()
+    {
+        Ready(1);
+        var page = TestApp.OpenGame(Influence.Index, Influence.Page);
+        var draw = page.GetType().GetField("r", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!;
+        TestApp.Ui(() => draw.SetValue(page, new Draws(1)));
+        string screen = TestApp.PlayToResult("btn1");
+        Assert.Contains("tboxBTO Label \"+1600\"", screen);
+        Assert.Contains("tboxPerfect Label \"+500\"", screen);
+
+        TestApp.Phone.Tap("btnReplay");
+        TestApp.WaitFor("tboxRound Label \"Round 1 of 20\"", 3000);
+        TestApp.Ui(() => draw.SetValue(page, new Draws(2)));
+        screen = TestApp.PlayToResult("btn1");
+        Assert.Contains("tboxFinalPoints Label \"TOTAL POINTS:   50\"", screen);
+        Assert.Contains("tboxBTO Label \"-\"", screen);
+        Assert.Contains("tboxPerfect Label \"-\"", screen);
     }
 
     [Theory]

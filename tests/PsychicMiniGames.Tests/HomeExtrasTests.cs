@@ -142,6 +142,11 @@ public class HomeExtrasTests
             Assert.Contains("For 24-hours your base Multiplier is doubled", screen);
             TestApp.WaitFor("tboxBonusTimer2 Label \"Double-Points Bonus: 21:", 2500);
             TestApp.Phone.Tap("btnOfferClose");
+
+            // A game stops the countdown; the return home starts it again.
+            TestApp.OpenGame(0, "ActivityVoyance");
+            string timer = TestApp.GoHome().Split('\n').Single(line => line.Contains("tboxBonusTimer2"));
+            TestApp.WaitUntilGone(timer, 2500);
         }
         finally
         {

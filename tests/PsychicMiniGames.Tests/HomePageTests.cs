@@ -19,7 +19,7 @@ public class HomePageTests
         data.SaveInt("Scores", "TotalPoints", 12345);
         data.SaveInt("Scores", "TopScoreRemote", 6);
         data.SaveInt("CharmStats", "5050", 4);
-        data.SaveInt("DayStats", "DaysInRow", 4);
+        data.SaveInt("DayStats", "DaysInRow", 7);
         TestApp.CallHome("LoadData");
         TestApp.Phone.Wait(100);
 
@@ -27,7 +27,7 @@ public class HomePageTests
         Assert.False(GlobalVariables.boolSoundOn);
         Assert.Equal(6, GlobalVariables.statsRemote[0]);
         Assert.Equal(4, GlobalVariables.intCharms[1]);
-        Assert.Equal(1.4, GlobalVariables.dblMultiplier, 3);
+        Assert.Equal(1.7, GlobalVariables.dblMultiplier);
         Assert.Contains("tboxIntuitionPoints Label \" Intuition Points: 12,345 \"", TestApp.Phone.Show());
 
         data.SaveBool("Options", "MusicOn", true);

@@ -38,13 +38,14 @@ public class StoreTests
     {
         OpenStore();
         var phone = TestApp.Phone;
-        TestApp.Ui(() => GlobalVariables.intCharms[0] = 1);
+        TestApp.Ui(() => (GlobalVariables.intCharms[0], GlobalVariables.boolCH_RedeemFirst) = (1, false));
         SetPoints(6000);
         phone.Tap("TimeTurner 5,000 IP");
         phone.Tap("Confirm");
-        Assert.Equal(1000, GlobalVariables.intPoints);
+        // The first redemption pays 1,000 back.
+        Assert.Equal(2000, GlobalVariables.intPoints);
         Assert.Equal(5000, TestApp.GetInt("Scores", "SpentPoints"));
-        Assert.Equal(1000, TestApp.GetInt("Scores", "TotalPoints"));
+        Assert.Equal(2000, TestApp.GetInt("Scores", "TotalPoints"));
         Assert.Equal(2, TestApp.GetInt("CharmStats", "TimeTurner"));
         Assert.Contains("tboxTimeturnerTitle Label \"TIMETURNER (2/5)\"", phone.Show());
         Assert.True(GlobalVariables.sharedDataService.GetBoolean("Challenges", "RedeemFirst", false));
@@ -52,7 +53,7 @@ public class StoreTests
         phone.Tap("Guidance 5,000 IP");
         phone.Tap("Confirm");
         Assert.Contains("Label \"Insufficient Points\"", phone.Show());
-        Assert.Equal(1000, GlobalVariables.intPoints);
+        Assert.Equal(2000, GlobalVariables.intPoints);
     }
 
     [Fact]
