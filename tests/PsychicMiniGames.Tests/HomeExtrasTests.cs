@@ -23,16 +23,11 @@ public class HomeExtrasTests
         phone.Tap("Leaderboard");
         string screen = TestApp.WaitFor("Mo");
         Assert.Contains("tboxLeaderboardSubtitle Label \"Monthly Top Scores\"", screen);
-        phone.Wait(600);
 
         phone.Tap("Next");
-        phone.Wait(600);
-        screen = phone.Show();
-        Assert.Contains("tboxLeaderboardSubtitle Label \"All-Time Top Scores\"", screen);
-        Assert.Contains("Ann", screen);
+        Assert.Contains("Ann", TestApp.WaitFor("tboxLeaderboardSubtitle Label \"All-Time Top Scores\""));
         phone.Tap("Previous");
-        phone.Wait(600);
-        Assert.Contains("tboxLeaderboardSubtitle Label \"Monthly Top Scores\"", phone.Show());
+        TestApp.WaitFor("tboxLeaderboardSubtitle Label \"Monthly Top Scores\"");
 
         TestApp.GoHome();
         TestApp.Ui(() => GlobalVariables.boolOnline = false);
