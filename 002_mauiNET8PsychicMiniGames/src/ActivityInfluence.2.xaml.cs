@@ -74,14 +74,14 @@ public partial class ActivityInfluence : ContentPage
 
 			GlobalVariables.SaveCharms();
 
-			CheckCharmCount();
+			SetCharmNumbers();
 		}
 	}
 
 	void CheckCharmCount()
 	{
-		// Re-enables all three charm buttons regardless of their counts. This also undoes the
-		// disable done in DoubleUpAsync.
+		// Re-enables all three charm buttons regardless of their counts, once a round. A charm's use
+		// only calls SetCharmNumbers, so its button stays disabled until the next round.
 		btnCharmTimeTurner.IsEnabled = btnCharmSplit.IsEnabled = btnCharmDoublePoints.IsEnabled = true;
 
 		SetCharmNumbers();
@@ -644,10 +644,10 @@ public partial class ActivityInfluence : ContentPage
         string body = "Error report for 'Psychic Mini Games' on " + strPlatform + ". v " + GlobalVariables.strCurrentVersion + Environment.NewLine + Environment.NewLine;
                 body = body + "Thank you for helping us improve. Please take a moment to tell us what you were doing in the app when the problem occurred." + Environment.NewLine + Environment.NewLine;
                 body = body + "When the problem occurred I was: " + Environment.NewLine + Environment.NewLine;
-                // The exception text and version are added to the body. The whole body is placed
-                // raw into the mailto URI without escaping.
+                // The exception text and version are added to the body. Subject and body are
+                // escaped for the mailto URI.
                 body = body + "The error generated was: " + e.ToString() + ": (1." + intErrorMethod.ToString() + "in V." + GlobalVariables.strCurrentVersion;
         
-         await Launcher.OpenAsync($"mailto:{recipient}?subject={subject}&body={body}");
+         await Launcher.OpenAsync($"mailto:{recipient}?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}");
     }
 }

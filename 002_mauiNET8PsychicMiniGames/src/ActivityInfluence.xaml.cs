@@ -353,6 +353,7 @@ public partial class ActivityInfluence : ContentPage
 				{
 					await Task.Delay(500);
 					boolLastRoundWasHit = false;
+					boolLastRoundWasSplit = false;
 
 					ResetRounds();
 				}
@@ -552,7 +553,7 @@ public partial class ActivityInfluence : ContentPage
 				// stored count matches what was used.
 				GlobalVariables.intCharms[0]--;
 				GlobalVariables.SaveCharms();
-				CheckCharmCount();
+				SetCharmNumbers();
 			}
 		}
 	}
@@ -628,7 +629,7 @@ public partial class ActivityInfluence : ContentPage
 			}
 			GlobalVariables.intCharms[1]--;
 			GlobalVariables.SaveCharms();
-			CheckCharmCount();
+			SetCharmNumbers();
 		}
 	}
 

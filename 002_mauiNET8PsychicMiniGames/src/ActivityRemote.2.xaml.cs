@@ -78,7 +78,7 @@ public partial class ActivityRemote : ContentPage
             // away so it persists even if the round is abandoned.
             GlobalVariables.intCharms[1]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
@@ -127,7 +127,7 @@ public partial class ActivityRemote : ContentPage
 
             GlobalVariables.intCharms[2]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
@@ -667,12 +667,12 @@ public partial class ActivityRemote : ContentPage
         string subject = "PMG Error Report";
         string platform = "Android";
 
-        // The text is placed into the mailto URI without escaping.
+        // Subject and body are escaped for the mailto URI.
         string body = "Error report for 'Psychic Mini Games' on " + platform + ". v " + GlobalVariables.strCurrentVersion + Environment.NewLine + Environment.NewLine;
         body = body + "Thank you for helping us improve. Please take a moment to tell us what you were doing in the app when the problem occurred." + Environment.NewLine + Environment.NewLine;
         body = body + "When the problem occurred I was: " + Environment.NewLine + Environment.NewLine;
         body = body + "The error generated was: " + e.ToString() + ": (1." + intErrorMethod.ToString() + "in V." + GlobalVariables.strCurrentVersion;
-        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync($"mailto:{email}?subject={subject}&body={body}");
+        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync($"mailto:{email}?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}");
     }
 
 

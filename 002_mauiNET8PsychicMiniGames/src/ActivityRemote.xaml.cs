@@ -330,6 +330,7 @@ public partial class ActivityRemote : ContentPage
                 boolLastRoundWasSplit = true;
                 ImageFadeOut(imgCharm2Glow, 0);
             }
+            else { boolLastRoundWasSplit = false; }
         }
     }
 
@@ -379,6 +380,7 @@ public partial class ActivityRemote : ContentPage
             gridRemoteBase.RowDefinitions[3].Height = new GridLength(0);
             layoutBase.RowDefinitions[2].Height = intGrid1BaseHeight;
             imgLocation1.IsEnabled = imgLocation2.IsEnabled = imgLocation3.IsEnabled = true;
+            CheckCharmCount();
             imgLocation1.Opacity = imgLocation2.Opacity = imgLocation3.Opacity = 1;
             ImageButtonFadeIn(btnArrowR, 0, 1);
             tboxInstructions2.IsVisible = false;
@@ -461,8 +463,8 @@ public partial class ActivityRemote : ContentPage
 
     void CheckCharmCount()
     {
-        // All three charm buttons are re-enabled here, including the Time-Turner disabled during
-        // its own rewind.
+        // All three charm buttons are re-enabled here, at the start of each round. A charm's use
+        // only calls SetCharmNumbers, so its button stays disabled until the next round.
         btnCharmTimeTurner.IsEnabled = btnCharmSplit.IsEnabled = btnCharmDoublePoints.IsEnabled = true;
         SetCharmNumbers();
     }
@@ -555,7 +557,7 @@ public partial class ActivityRemote : ContentPage
                         // count is saved at once.
                         GlobalVariables.intCharms[0] = GlobalVariables.intCharms[0] - 1;
                         GlobalVariables.SaveCharms();
-                        CheckCharmCount();
+                        SetCharmNumbers();
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace mauiNET8PsychicMiniGames
                 GlobalVariables.intCharms[2]--;
                 GlobalVariables.SaveCharms();
 
-                CheckCharmCount();
+                SetCharmNumbers();
             }
 
         }
@@ -77,6 +77,7 @@ namespace mauiNET8PsychicMiniGames
         /// </summary>
         private async void ButtonsInAnimation()
         {
+            CheckCharmCount();
             ImageFadeIn(imgGlowLeft, 0);
             ImageFadeIn(imgGlowRight, 0);
             ImageFadeIn(imgGlowTop, 0);
@@ -526,9 +527,9 @@ namespace mauiNET8PsychicMiniGames
 
               "The error generated was: " + e.ToString() + ": (1." + intErrorMethod.ToString() + "in V." + GlobalVariables.strCurrentVersion;
 
-            // The subject and body go into the mailto link without encoding, so characters such as
-            // & or # in the exception text can cut the body short.
-            await Launcher.OpenAsync($"mailto:{to}?subject={emailSubject}&body={emailBody}");
+            // The subject and body are escaped, so characters such as & or # in the exception text
+            // stay in the body.
+            await Launcher.OpenAsync($"mailto:{to}?subject={Uri.EscapeDataString(emailSubject)}&body={Uri.EscapeDataString(emailBody)}");
         }
     }
 }

@@ -20,7 +20,7 @@ public partial class ActivityScence : ContentPage
         imgResult.IsVisible = false;
         imgCentre.IsVisible = true;
 
-        while (true)
+        while (!boolPageClosed)
         {
             // Check if animations are paused
             while (GlobalVariables.IsAnimationPaused)
@@ -45,7 +45,7 @@ public partial class ActivityScence : ContentPage
 
         imgSmoke.Opacity = 0.1;
 
-        while (true)
+        while (!boolPageClosed)
         {
             await Task.Delay(1000);
 
@@ -63,11 +63,12 @@ public partial class ActivityScence : ContentPage
             await imgSmoke.FadeTo(0.1, 10000);
             await imgSmoke.FadeTo(0.4, 10000);
             await imgSmoke.FadeTo(0.1, 10000);
-            // The drift back takes 40 seconds but only two fades (20 seconds) are awaited, so the
-            // next pass starts while this move is still running.
+            // The drift back takes 40 seconds, the same as the four fades awaited alongside it.
             imgSmoke.TranslateTo(0, 0, 40000);
             await imgSmoke.FadeTo(0.4, 10000);
-            await imgSmoke.FadeTo(0.1, 10000);        
+            await imgSmoke.FadeTo(0.1, 10000);
+            await imgSmoke.FadeTo(0.4, 10000);
+            await imgSmoke.FadeTo(0.1, 10000);
         }  
     }
 
@@ -78,7 +79,7 @@ public partial class ActivityScence : ContentPage
 
         imgStars.Opacity = 1;
 
-        while (true)
+        while (!boolPageClosed)
         {
             // The pause flag is only checked between passes, so a pass already running plays to
             // its end after pausing.

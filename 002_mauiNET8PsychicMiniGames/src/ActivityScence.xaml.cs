@@ -22,6 +22,7 @@ public partial class ActivityScence : ContentPage
     bool boolRewardGiven;
     bool boolLeaving = false;
     bool boolIsInitialised = false;
+    bool boolPageClosed = false; //Set on exit, so the animation loops end with the page
     ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
     ISharedAdService sharedAdService = GlobalVariables.sharedAdService;
     ISharedFirebaseService sharedFirebaseService = GlobalVariables.sharedFirebaseService;
@@ -510,6 +511,7 @@ public partial class ActivityScence : ContentPage
         // Ad handlers are removed before leaving so they no longer act on this page once it is
         // popped.
         RemoveAdActions();
+        boolPageClosed = true;
         if (GlobalVariables.boolMusicOn)
         {
             try
@@ -524,8 +526,8 @@ public partial class ActivityScence : ContentPage
     }
     void CheckCharmCount()
     {
-        // Turns every charm button back on after any change to the charm counts, including buttons
-        // disabled earlier in the round.
+        // Turns every charm button back on at the start of each round and after a purchase. A
+        // charm's use only calls SetCharmNumbers, so its button stays disabled until the next round.
         btnCharmTimeTurner.IsEnabled =
         btnCharmSplit.IsEnabled =
         btnCharmDoublePoints.IsEnabled = true;
@@ -606,7 +608,7 @@ public partial class ActivityScence : ContentPage
                 }               
                 GlobalVariables.intCharms[0]--;
                 GlobalVariables.SaveCharms();
-                CheckCharmCount();
+                SetCharmNumbers();
             }
         }
     }
@@ -664,7 +666,7 @@ public partial class ActivityScence : ContentPage
             if (intSplitCard1 != 4 && intSplitCard2 != 4) { imgBottom.IsEnabled = false; imgBottom.Opacity = 0.2; }
             GlobalVariables.intCharms[1]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 }

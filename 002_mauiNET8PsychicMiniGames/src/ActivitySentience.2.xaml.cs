@@ -91,7 +91,7 @@ public partial class ActivitySentience : ContentPage
             // without using it, and the player has to tap again to apply it.
             GlobalVariables.intCharms[1]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
@@ -142,7 +142,7 @@ public partial class ActivitySentience : ContentPage
 
             GlobalVariables.intCharms[2]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
@@ -446,6 +446,7 @@ public partial class ActivitySentience : ContentPage
      void FadeInChakras ()
     {
         imgChakra1.IsEnabled = imgChakra2.IsEnabled = imgChakra3.IsEnabled = imgChakra4.IsEnabled = imgChakra5.IsEnabled = imgChakra6.IsEnabled = imgChakra7.IsEnabled = true;
+        CheckCharmCount();
         ImageButtonFadeIn(imgChakra1, 0, 1);
         ImageButtonFadeIn(imgChakra2, 0, 1);
         ImageButtonFadeIn(imgChakra3, 0, 1);

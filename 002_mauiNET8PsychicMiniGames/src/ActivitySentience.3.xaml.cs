@@ -97,8 +97,8 @@ public partial class ActivitySentience : ContentPage
         // Dereferences e directly, unlike the null-conditional call in the logging step, so a null
         // exception throws here.
         body += "The error generated was: " + e.ToString() + ": (1." + intErrorMethod.ToString() + "in V." + GlobalVariables.strCurrentVersion;
-        // Subject and body go into the URI without escaping, so spaces, newlines and '&' in them
-        // reach the mail app as written.
-        await Launcher.OpenAsync($"mailto:{address}?subject={subject}&body={body}");
+        // Subject and body are escaped, so spaces, newlines and '&' in them reach the mail app as
+        // written.
+        await Launcher.OpenAsync($"mailto:{address}?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}");
     }
 }

@@ -348,7 +348,8 @@ public partial class ActivitySentience : ContentPage
     private void CheckCharmCount()
     {
 
-        // All three charm buttons are re-enabled here, including one just disabled for this round.
+        // All three charm buttons are re-enabled here, at the start of each round. A charm's use
+        // only calls SetCharmNumbers, so its button stays disabled until the next round.
         btnCharmTimeTurner.IsEnabled = btnCharmSplit.IsEnabled = btnCharmDoublePoints.IsEnabled = true;
 
         SetCharmNumbers();
@@ -445,7 +446,7 @@ public partial class ActivitySentience : ContentPage
                 GlobalVariables.intCharms[0]--;   //removes a charm
                 GlobalVariables.SaveCharms();
 
-                CheckCharmCount();
+                SetCharmNumbers();
             }
 
         }

@@ -443,10 +443,10 @@ public partial class ActivityVoyance : ContentPage
         string strBody = "Error report for 'Psychic Mini Games' on " + strPlatform + ". v " + GlobalVariables.strCurrentVersion + Environment.NewLine + Environment.NewLine;
         strBody = strBody + "Thank you for helping us improve. Please take a moment to tell us what you were doing in the app when the problem occurred." + Environment.NewLine + Environment.NewLine;
         strBody = strBody + "When the problem occurred I was: " + Environment.NewLine + Environment.NewLine;
-        // The exception text is placed into the mailto URI without escaping, so characters like &
-        // or # in the message can cut off the body.
+        // The subject and body are escaped for the mailto URI, so characters like & or # in the
+        // message stay in the body.
         strBody = strBody + "The error generated was: " + e.ToString() + ": (1." + intErrorMethod + "in V." + GlobalVariables.strCurrentVersion;
 
-        await Launcher.OpenAsync($"mailto:{strTO}?subject={strSubject}&body={strBody}");
+        await Launcher.OpenAsync($"mailto:{strTO}?subject={Uri.EscapeDataString(strSubject)}&body={Uri.EscapeDataString(strBody)}");
     }
 }

@@ -20,6 +20,7 @@ public partial class ActivityVoyance : ContentPage
     private bool boolRewardGiven;
     private bool boolLeaving;
     private bool boolIsInitialised = false;
+    private bool boolPageClosed = false;   // Set on exit, so the animation loops end with the page
     private Random r = new();
     //CROSS-PLATFORM SERVICES IMPLEMENTATION------------------
     readonly Dependencies.ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
@@ -375,6 +376,7 @@ public partial class ActivityVoyance : ContentPage
                 {
                     await Task.Delay(500);
                     boolLastRoundWasHit = false;
+                    boolLastRoundWasSplit = false;
                     ResetRounds();
                 }
             }
@@ -460,6 +462,7 @@ public partial class ActivityVoyance : ContentPage
     {
         //Unsubscribe prior to leaving the page
         RemoveAdActions();
+        boolPageClosed = true;
         // Ad handlers are removed before the page is popped so that ad callbacks no longer reach
         // this page once it is gone.
         Navigation.PopAsync();
@@ -528,7 +531,7 @@ public partial class ActivityVoyance : ContentPage
             // zero here.
             GlobalVariables.intCharms[0]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
 
 
 
@@ -589,7 +592,7 @@ public partial class ActivityVoyance : ContentPage
             }
             GlobalVariables.intCharms[1]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
@@ -628,14 +631,14 @@ public partial class ActivityVoyance : ContentPage
             PlaySound(GlobalVariables.FXPowerup, 1, 0);
             GlobalVariables.intCharms[2]--;
             GlobalVariables.SaveCharms();
-            CheckCharmCount();
+            SetCharmNumbers();
         }
     }
 
     private void CheckCharmCount()
     {
-        // All three charm buttons are enabled again after any charm count changes, including ones
-        // that were disabled while their charm was active.
+        // All three charm buttons are enabled again at the start of each round. A charm's use only
+        // calls SetCharmNumbers, so its button stays disabled until the next round.
         btnCharmTimeTurner.IsEnabled = btnCharmSplit.IsEnabled = btnCharmDoublePoints.IsEnabled = true;
         SetCharmNumbers();
     }
@@ -650,9 +653,9 @@ public partial class ActivityVoyance : ContentPage
     private async void SmokeAnimation()
     {
         imgSmoke.IsVisible = true;
-        // This loop never ends and is not tied to the page's lifetime. When the app is not running
-        // nothing is awaited, so the loop spins without yielding.
-        while (true)
+        // This loop ends once the page is closed. When the app is not running nothing is awaited,
+        // so the loop spins without yielding.
+        while (!boolPageClosed)
         {
             //Ten seconds
             if (GlobalVariables.boolIsRunning == true)
@@ -692,7 +695,7 @@ public partial class ActivityVoyance : ContentPage
     {
         bool boolOrbitClockwise = true;
         imgStars.IsVisible = true;
-        while (true)
+        while (!boolPageClosed)
         {
             //ten Seconds
             if (GlobalVariables.boolIsRunning == true)
@@ -749,7 +752,7 @@ public partial class ActivityVoyance : ContentPage
     private async void GalaxyAnimation()
     {
         bool boolOrbitClockwise = false;
-        while (true)
+        while (!boolPageClosed)
         {
             //random up to ten seconds
             if (GlobalVariables.boolIsRunning == true)

@@ -18,10 +18,11 @@ public class BannerAdHandler : ViewHandler<BannerAd, AdView>
 	Context Context => Microsoft.Maui.ApplicationModel.Platform.CurrentActivity;
 
 	/// <summary>
-	/// The native AdView is disposed before the base handler disconnects it.
+	/// The native AdView is destroyed and disposed before the base handler disconnects it.
 	/// </summary>
 	protected override void DisconnectHandler(AdView platformView)
 	{
+		platformView.Destroy();
 		platformView.Dispose();
 		base.DisconnectHandler(platformView);
 	}

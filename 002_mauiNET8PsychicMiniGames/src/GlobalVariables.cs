@@ -153,10 +153,10 @@ namespace mauiNET8PsychicMiniGames
             if (!GlobalVariables.boolCH_BTO)
             {
                 GlobalVariables.boolCH_BTO = true;
+                //save challenge status
+                SaveChallenges();
+                UpdatePoints(500);
             }
-            //save challenge status
-            SaveChallenges();
-            UpdatePoints(500);
             System.Console.WriteLine("Complete");
         }
         private static void Check7Days(int intDaysInARow)
@@ -205,6 +205,10 @@ namespace mauiNET8PsychicMiniGames
                     if (Convert.ToInt16((d - Convert.ToDateTime(strLastGame, CultureInfo.InvariantCulture)).Days, CultureInfo.InvariantCulture) == 1)
                     {
                         intDaysInARow++;
+                    }
+                    else if ((d - Convert.ToDateTime(strLastGame, CultureInfo.InvariantCulture)).Days > 1)
+                    {
+                        intDaysInARow = 1;
                     }
 
                 }
@@ -301,7 +305,7 @@ namespace mauiNET8PsychicMiniGames
 
             if (GlobalVariables.strUsername.Length < 12)
             {
-                GlobalVariables.strUsername = strName + DateTime.UtcNow.ToString("yyMMddhhmmss");
+                GlobalVariables.strUsername = strName + DateTime.UtcNow.ToString("yyMMddHHmmss");
                 sharedDataService.SaveString("ID", "uniqueID", GlobalVariables.strUsername);
             }
         }
@@ -322,7 +326,7 @@ namespace mauiNET8PsychicMiniGames
             string d = DateTime.UtcNow.ToString("yyMMdd", CultureInfo.InvariantCulture);
             int retrieved = sharedDataService.GetInt("MonthlyScores", d, 0);
             sharedDataService.SaveInt("MonthlyScores", d, retrieved + points);
-            Console.WriteLine("Todays points so far: " + retrieved + points.ToString());
+            Console.WriteLine("Todays points so far: " + (retrieved + points).ToString());
         }
         public static int CalculateMonthlyPoints()
         {

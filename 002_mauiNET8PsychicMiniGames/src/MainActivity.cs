@@ -452,7 +452,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                         .GetReference("Redemptions")
                         .Child(strPath);
 
-                    string now = DateTime.UtcNow.ToString("yyMMddhhmmss");
+                    string now = DateTime.UtcNow.ToString("yyMMddHHmmss");
 
                     await db.Child(now).SetValueAsync(deposit);
                 }

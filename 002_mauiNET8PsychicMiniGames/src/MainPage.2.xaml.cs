@@ -21,7 +21,7 @@ public partial class MainPage : ContentPage
         {
             // On a double-points day the label shows twice the streak multiplier, so it can read
             // up to 4x. The stored multiplier itself is not doubled here.
-            tboxCurrentMultiplier.Text = (GlobalVariables.dblMultiplier * 2) + "x";
+            tboxCurrentMultiplier.Text = (GlobalVariables.dblMultiplier * 2).ToString(CultureInfo.InvariantCulture) + "x";
         }
         else
         {
@@ -218,7 +218,7 @@ public partial class MainPage : ContentPage
                     // The name is followed by a 12-digit UTC stamp, so every generated ID has at
                     // least 12 characters. That means the length check above never regenerates it
                     // on later loads.
-                    GlobalVariables.strUsername = GlobalVariables.strName + DateTime.UtcNow.ToString("yyMMddhhmmss", CultureInfo.InvariantCulture); //UTC time won't double count if they play in different timezones OR change their device time.
+                    GlobalVariables.strUsername = GlobalVariables.strName + DateTime.UtcNow.ToString("yyMMddHHmmss", CultureInfo.InvariantCulture); //UTC time won't double count if they play in different timezones OR change their device time.
                     Console.WriteLine("saving username..");
                     sharedDataService.SaveString("ID", "uniqueID", GlobalVariables.strUsername);
                 }
@@ -824,8 +824,7 @@ public partial class MainPage : ContentPage
         // The method code is prefixed with "1." so the report identifies where the error was
         // caught.
         body += "The error generated was: " + e.ToString() + ": (1." + intErrorMethod.ToString() + "in V." + GlobalVariables.strCurrentVersion;
-        // The subject and body are inserted into the mailto link as they are, with no encoding
-        // applied.
-        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync($"mailto:{recipient}?subject={subject}&body={body}");
+        // The subject and body are escaped for the mailto link.
+        await Microsoft.Maui.ApplicationModel.Launcher.OpenAsync($"mailto:{recipient}?subject={Uri.EscapeDataString(subject)}&body={Uri.EscapeDataString(body)}");
     }
 }

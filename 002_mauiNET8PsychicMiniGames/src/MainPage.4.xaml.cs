@@ -170,13 +170,16 @@ public partial class MainPage : ContentPage
         tboxChallengeName.Text = challenge;
         tboxChallengeFinalPoints.Text = points;
         layoutChallengeUnlocked.IsVisible = true; // Container View
+        layoutChallengeUnlocked.Opacity = 1; // a box closed before faded the container out
         imgGlassChallengeBox.FadeTo(1, 1000); // glass effect
         layoutChallengeSub.FadeTo(1, 500); // Subparent (text etc) fade
         PlaySound(GlobalVariables.FXReward, 1);
-        // A new handler is attached on every call, so after several challenge boxes one close
-        // click runs all of them.
-        btnChallengeUnlockedClose.Clicked += async delegate (object b, EventArgs c)
+        // A new handler is attached on every call and removes itself on the close click, so one
+        // click runs it once.
+        EventHandler close = null;
+        close = async delegate (object b, EventArgs c)
         {
+            btnChallengeUnlockedClose.Clicked -= close;
             boolButtonsEnabled = true; // enable buttons again
             if (GlobalVariables.boolSoundOn)
             {
@@ -193,6 +196,7 @@ public partial class MainPage : ContentPage
             // Set again after the fade so buttons are enabled whichever branch ran.
             boolButtonsEnabled = true; // enable buttons again
         };
+        btnChallengeUnlockedClose.Clicked += close;
     }
     private void FadeInNameBox()
     {
@@ -215,12 +219,10 @@ public partial class MainPage : ContentPage
             {
                 EditTextEnterName.Text = GlobalVariables.strName;
             }
-            // Pressing Done submits the same way as the confirm button; the handler is added again
-            // on each call.
-            EditTextEnterName.Completed += delegate (object sender, EventArgs e)
-            {
-                BtnConfirmName_Clicked(sender, e);
-            };
+            // Pressing Done submits the same way as the confirm button; the handler is removed first
+            // so that it is attached once however often the box is shown.
+            EditTextEnterName.Completed -= BtnConfirmName_Clicked;
+            EditTextEnterName.Completed += BtnConfirmName_Clicked;
         }
         catch (Exception ex)
         {
@@ -236,8 +238,9 @@ public partial class MainPage : ContentPage
             Console.WriteLine("btnconfirmname clicked");
             if (EditTextEnterName != null)
             {
-                // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName.
-                GlobalVariables.SaveName(EditTextEnterName.Text.ToString());
+                // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName;
+                // a null Text, from an entry never typed in, counts as blank.
+                GlobalVariables.SaveName((EditTextEnterName.Text ?? "").ToString());
                 boolButtonsEnabled = true; // enable buttons again
                 EditTextEnterName.Unfocus();
             }
@@ -560,14 +563,14 @@ public partial class MainPage : ContentPage
             // Notification permission denied or revoked, ask the user to enable it manually
             if (Microsoft.Maui.Devices.DeviceInfo.Platform == Microsoft.Maui.Devices.DevicePlatform.Android && Permissions.ShouldShowRationale<Microsoft.Maui.ApplicationModel.Permissions.PostNotifications>())
             {
-                PermissionStatus status2 = await Permissions.RequestAsync<Microsoft.Maui.ApplicationModel.Permissions.PostNotifications>();
+                status = await Permissions.RequestAsync<Microsoft.Maui.ApplicationModel.Permissions.PostNotifications>();
             }
             else
             {
                 Console.WriteLine("Notification permission denied or revoked. Ask user to enable in settings.");
             }
         }
-        // The first request's status is returned, not the result of the repeat request.
+        // The status of the last request made is returned.
         return status;
     }
     private void RequestNotificationPermission()

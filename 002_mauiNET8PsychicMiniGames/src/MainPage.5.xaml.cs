@@ -24,9 +24,8 @@ namespace mauiNET8PsychicMiniGames
             internal void NameCompleted(object sender, EventArgs e)
             {
                 // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName.
-                // Text must not be null here; a null Text throws before any of the state below
-                // changes.
-                GlobalVariables.SaveName(page.EditTextEnterName.Text.ToString());
+                // A null Text, from an entry never typed in, counts as blank.
+                GlobalVariables.SaveName((page.EditTextEnterName.Text ?? "").ToString());
                 page.EditTextEnterName.Unfocus();
                 page.layoutGetName.IsVisible = false;
                 page.boolButtonsEnabled = true;

@@ -490,9 +490,6 @@ public partial class MainPage : ContentPage
 			};
 
 			btnNotNow.Clicked += (sender, args) => {
-				// Cancelling the reset popup also records the rating thresholds as asked, because
-				// the same SaveRatingAsked call is made here as in the rating popup.
-				SaveRatingAsked(GlobalVariables.intTotalGames);
 				PopupException.CloseAsync();
             };
 
@@ -635,7 +632,8 @@ public partial class MainPage : ContentPage
 
 			ShowAlert("Whoops!","The leaderboard appears to be unavailable. Please check your connection and try again.");
 		}
-        
+		progressBarLB.IsVisible = false;
+		tboxLBLoadingScores.IsVisible = false;
 
 	}
 

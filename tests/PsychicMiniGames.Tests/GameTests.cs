@@ -107,11 +107,13 @@ public class GameTests
     [MemberData(nameof(CharmGames))]
     public void CharmsTheRewardedBonusAndReplay(Game game)
     {
-        Ready(1);
+        Ready(2);
         var phone = TestApp.Phone;
         var page = TestApp.OpenGame(game.Index, game.Page);
 
-        // Abundance doubles this game's points; Guidance leaves two choices.
+        // Abundance doubles this game's points; Guidance leaves two choices. A second tap in the
+        // same round spends no second charm.
+        phone.Tap("btnCharmDoublePoints");
         phone.Tap("btnCharmDoublePoints");
         if (game.Step.Length > 0)
         {
@@ -120,14 +122,16 @@ public class GameTests
         }
         phone.Tap("btnCharmSplit");
         phone.Wait(600);
+        phone.Tap("btnCharmSplit");
+        phone.Wait(600);
         string screen = phone.Show();
         Assert.True(game.Cards.Count(card => Takes(screen, card)) == 2, screen);
-        Assert.Equal(0, TestApp.GetInt("CharmStats", "5050"));
-        Assert.Equal(0, TestApp.GetInt("CharmStats", "Double"));
+        Assert.Equal(1, TestApp.GetInt("CharmStats", "5050"));
+        Assert.Equal(1, TestApp.GetInt("CharmStats", "Double"));
 
-        // The Time-Turner replays a missed round: the round counter steps back by one.
+        // The Time-Turner replays a missed round: the round counter steps back by one, once.
         bool Answerable() => TestApp.Field<bool>(page, "boolButtonsEnabled") && !phone.Show().Contains("tboxFinalScore");
-        for (int i = 0; i < 12 && GlobalVariables.intCharms[0] == 1; i++)
+        for (int i = 0; i < 12 && GlobalVariables.intCharms[0] == 2; i++)
         {
             int round = TestApp.Field<int>(page, "intRounds");
             while (TestApp.Field<int>(page, "intRounds") == round || !Answerable())
@@ -142,12 +146,13 @@ public class GameTests
             {
                 int rounds = TestApp.Field<int>(page, "intRounds");
                 phone.Tap("btnCharmTimeTurner");
+                phone.Tap("btnCharmTimeTurner");
                 Assert.Equal(rounds - 1, TestApp.Field<int>(page, "intRounds"));
                 Assert.Contains("tboxRound Label \"Round " + (rounds - 1) + " of", phone.Show());
-                Assert.Equal(0, TestApp.GetInt("CharmStats", "TimeTurner"));
+                Assert.Equal(1, TestApp.GetInt("CharmStats", "TimeTurner"));
             }
         }
-        Assert.Equal(0, GlobalVariables.intCharms[0]);
+        Assert.Equal(1, GlobalVariables.intCharms[0]);
 
         screen = TestApp.PlayToResult(game.Targets);
         int points = game.Points(TestApp.NumberAfter(screen, "tboxFinalScore Label \"FINAL SCORE:"), 2);
@@ -195,6 +200,47 @@ public class GameTests
         Assert.Contains("tboxFinalPoints Label \"TOTAL POINTS:   50\"", screen);
         Assert.Contains("tboxBTO Label \"-\"", screen);
         Assert.Contains("tboxPerfect Label \"-\"", screen);
+    }
+
+    [Fact]
+    public void AnErrorReportMailsTheWholeExceptionText()
+    {
+        Ready(1);
+        var page = TestApp.OpenGame(Sentience.Index, Sentience.Page);
+        TestApp.Ui(() => page.GetType().GetMethod("ExceptionCatcher", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+            .Invoke(page, new object[] { "OnCreate()", new InvalidOperationException("Salt & pepper #2\nnext line"), 2 }));
+        TestApp.Phone.Tap("REPORT");
+        TestApp.Phone.Wait(100);
+
+        // A mail app reads the query up to any '#', split at each '&'.
+        string link = Android.Content.Context.StartedIntents[^1].Data!.ToString();
+        var fields = link.Substring(link.IndexOf('?') + 1).Split('#')[0].Split('&').Select(field => field.Split('=', 2));
+        string body = Uri.UnescapeDataString(fields.Single(field => field[0] == "body")[1]);
+        Assert.StartsWith("mailto:", link);
+        Assert.Contains("Salt & pepper #2\nnext line", body);
+    }
+
+    [Fact]
+    public void ALeftClairvoyancePageStopsItsAnimationLoops()
+    {
+        Ready(1);
+        var page = TestApp.OpenGame(Voyance.Index, Voyance.Page);
+        var smoke = TestApp.Field<Image>(page, "imgSmoke");
+        TestApp.Phone.Back();
+        TestApp.Phone.Tap("Exit");
+        TestApp.WaitFor("== MainPage");
+        // The smoke loop sets the opacity every few milliseconds while it runs.
+        bool still = false;
+        for (int waited = 0; !still && waited < 10000; waited += 500)
+        {
+            var opacities = Enumerable.Range(0, 3).Select(_ =>
+            {
+                TestApp.Phone.Wait(250);
+                return TestApp.Ui(() => smoke.Opacity);
+            }).ToList();
+            still = opacities.Distinct().Count() == 1;
+        }
+        Assert.True(still);
     }
 
     [Theory]

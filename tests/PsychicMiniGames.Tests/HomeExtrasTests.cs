@@ -54,6 +54,12 @@ public class HomeExtrasTests
         TestApp.OpenPointsScreen("Challenges", "checkBoxRedeemFirst CheckBox [x]");
         Assert.DoesNotContain("tboxChallengeName", phone.Show());
 
+        // A later box shows in full, though the last one's close faded the container out.
+        data.DeleteEntry("Challenges", "shownboolCH_RedeemFirst");
+        TestApp.OpenPointsScreen("Challenges", "tboxChallengeName");
+        Assert.Equal(1, TestApp.Ui(() => TestApp.Field<VisualElement>(TestApp.Home, "layoutChallengeUnlocked").Opacity));
+        phone.Tap("btnChallengeUnlockedClose");
+
         TestApp.GoHome();
         TestApp.Ui(() =>
         {
@@ -228,12 +234,18 @@ public class HomeExtrasTests
         var data = GlobalVariables.sharedDataService;
         data.SaveInt("Scores", "TopScoreManifest", 9);
         data.SaveInt("Scores", "TopScoreVoyance", 5);
+        data.DeleteEntireLibrary("RatingStatus");
+        TestApp.CallHome("LoadData");
+        TestApp.Ui(() => GlobalVariables.intTotalGames = 11);
         var phone = TestApp.Phone;
         phone.Tap("Options");
         phone.Wait(700);
         phone.Tap("Reset Scores");
         phone.Tap("Cancel");
         Assert.Equal(9, TestApp.GetInt("Scores", "TopScoreManifest"));
+        // Cancel leaves the rating prompt to come.
+        Assert.False(data.GetBoolean("RatingStatus", "Asked11", false));
+        TestApp.Ui(() => GlobalVariables.intTotalGames = 0);
 
         phone.Tap("Reset Scores");
         phone.Tap("Reset");

@@ -52,8 +52,14 @@ public class HomePageTests
         Assert.Equal("A name that is far too lo", GlobalVariables.sharedDataService.GetString("ID", "name", ""));
         Assert.True(GlobalVariables.sharedDataService.GetString("ID", "uniqueID", "").Length >= 12);
 
+        // Done on an entry never typed in, whose text is null, gives the default name.
         phone.Tap("Change Name");
-        phone.Type("EditTextEnterName", "");
+        var entry = TestApp.Field<Entry>(TestApp.Home, "EditTextEnterName");
+        TestApp.Ui(() =>
+        {
+            entry.Text = null;
+            ((IEntryController)entry).SendCompleted();
+        });
         Assert.Equal("Anonymous", GlobalVariables.strName);
         Assert.Equal("Anonymous", GlobalVariables.sharedDataService.GetString("ID", "name", ""));
         Assert.DoesNotContain("EditTextEnterName", phone.Show());

@@ -38,6 +38,7 @@ public class PointsAndChallengesTests
             GlobalVariables.boolOnline = true;
             GlobalVariables.boolCH_FirstGame = false;
             GlobalVariables.boolCH_7Days = false;
+            GlobalVariables.boolCH_BTO = false;
             GlobalVariables.intTotalGames = 3;
             GlobalVariables.intPoints = 0;
             data.SaveInt("DayStats", "DaysInRow", 5);
@@ -62,6 +63,11 @@ public class PointsAndChallengesTests
             Assert.True(data.GetBoolean("Challenges", "BTO", false));
             Assert.Equal(500 + 2500 + 500, GlobalVariables.intPoints);
             Assert.Equal(6, TestApp.GetInt("Scores", "TotalGames"));
+
+            // Beating the odds pays once; a gap of two days or more starts the count again.
+            GlobalVariables.CheckChallenges(true, new DateTime(2026, 6, 6));
+            Assert.Equal(500 + 2500 + 500, GlobalVariables.intPoints);
+            Assert.Equal(1, TestApp.GetInt("DayStats", "DaysInRow"));
         });
     }
 

@@ -76,7 +76,7 @@ namespace Com.Google.Android.Gms.Ads
             global::Android.Device.Post(() => IsLoaded = !IsDestroyed);
         }
 
-        public override void Dispose() => IsDestroyed = true;
+        public void Destroy() => IsDestroyed = true;
     }
 
     public class AdError : Java.Lang.Object
