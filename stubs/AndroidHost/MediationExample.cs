@@ -1,4 +1,4 @@
-// The example of the mediation adapter binding (001_Com): on the started phone, it does what Google
+// The example of the mediation adapter binding (FacebookAdapter): on the started phone, it does what Google
 // Mobile Ads does with the Meta adapter that the app ships, one job a line, and prints what came back.
 // Run it with the host's `mediation` command. Ads are shown on the UI thread, as the app would show them.
 using Android.OS;

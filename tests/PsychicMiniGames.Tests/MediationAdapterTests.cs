@@ -9,7 +9,7 @@ using Xunit;
 
 namespace PsychicMiniGames.Tests;
 
-/// <summary>The mediation adapter binding (001_Com), driven as Google Mobile Ads drives it.</summary>
+/// <summary>The mediation adapter binding (FacebookAdapter), driven as Google Mobile Ads drives it.</summary>
 public class MediationAdapterTests
 {
     static Android.Content.Context Context => TestApp.Phone.Activity;

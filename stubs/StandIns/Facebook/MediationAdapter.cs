@@ -1,6 +1,6 @@
 // Stand-in for the Java side of the Meta Audience Network mediation adapter
 // (com/google/ads/mediation/facebook/..., part of an ad service, not rebuilt): plain Java-side
-// classes that the C# binding in 001_Com reaches through the JNI stand-in. They pass GMA's ad
+// classes that the C# binding in FacebookAdapter reaches through the JNI stand-in. They pass GMA's ad
 // requests on to the Meta stand-in and report its answers to GMA's callbacks; a Meta listener call
 // on an object with a managed peer reaches that peer first, through its connector.
 using Android.Content;
