@@ -1,5 +1,0 @@
-namespace mauiNET8PsychicMiniGames;
-
-public partial class ActivitySentience : ContentPage
-{
-}
