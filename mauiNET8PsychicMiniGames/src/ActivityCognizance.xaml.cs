@@ -95,7 +95,7 @@ public partial class ActivityCognizance : ContentPage
 
         tboxFinalScore.Text = "FINAL SCORE:  " + intScore;
 
-        int TB = 50 + (50 * intScore);
+        int totalPoints = 50 + (50 * intScore);
         tboxGameBonus.Text = "+50";
         tboxHits.Text = "+" + (50 * intScore);
 
@@ -104,28 +104,28 @@ public partial class ActivityCognizance : ContentPage
         {
             boolBonusRound = true;
             tboxBTO.Text = "+" + ((intScore - 7) * 100);
-            TB = TB + ((intScore - 7) * 100);
+            totalPoints = totalPoints + ((intScore - 7) * 100);
         }
         else { tboxBTO.Text = "-"; }
 
         if (intScore == intTotalRounds)
         {
             tboxPerfect.Text = "+500";
-            TB = TB + 500;
+            totalPoints = totalPoints + 500;
         }
         else { tboxPerfect.Text = "-"; }
 
         double m = GlobalVariables.dblMultiplier;
         if (GlobalVariables.boolDoublePointsDay) { m = m * 2; }
-        tboxMultiplayer.Text = m.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
+        tboxMultiplier.Text = m.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
 
-        TB = Convert.ToInt32(TB * m, System.Globalization.CultureInfo.InvariantCulture);
-        tboxFinalPoints.Text = "TOTAL POINTS:   " + TB;
+        totalPoints = Convert.ToInt32(totalPoints * m, System.Globalization.CultureInfo.InvariantCulture);
+        tboxFinalPoints.Text = "TOTAL POINTS:   " + totalPoints;
         layoutPopup.IsVisible = true;
         PlaySound(GlobalVariables.FXReward, 1);
 
-        GlobalVariables.UpdatePoints(TB);
-        SaveScoreData(intScore, TB);
+        GlobalVariables.UpdatePoints(totalPoints);
+        SaveScoreData(intScore, totalPoints);
         GlobalVariables.CheckChallenges(boolBonusRound, DateTime.UtcNow);
     }
 

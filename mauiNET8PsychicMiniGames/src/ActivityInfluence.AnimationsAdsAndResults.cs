@@ -25,10 +25,10 @@ public partial class ActivityInfluence : ContentPage
 		{
 			if(GlobalVariables.boolOnline)
 			{
-				Billing io = new Billing();
+				Billing billing = new Billing();
                 // The price string is read from the store so the prompt shows the localized price.
                 // The purchase itself happens later, in the Confirm handler.
-                string price = await io.PurchaseGetPrice("pmg_single_charm");
+                string price = await billing.PurchaseGetPrice("pmg_single_charm");
                 
                 string title = "Acquire Charm";
             	string message = "You are out of Abundance charms. Would you like to purchase one for " + price + "?";
@@ -39,7 +39,7 @@ public partial class ActivityInfluence : ContentPage
             	{ 
             		// The charm count is raised only after the purchase call returns true. A
             		// cancelled or failed purchase leaves the count and the saved value unchanged.
-            		if(await io.PurchaseItemAsync("pmg_single_charm", true))
+            		if(await billing.PurchaseItemAsync("pmg_single_charm", true))
             		{
             			GlobalVariables.intCharms[2]++;
 	                	GlobalVariables.SaveCharms();
@@ -508,10 +508,10 @@ public partial class ActivityInfluence : ContentPage
 			multiplier = multiplier * 2;
 		}
 
-		tboxMultiplayer.Text = multiplier.ToString() + "x";
+		tboxMultiplier.Text = multiplier.ToString() + "x";
 		// Overwrites the line above, so the invariant culture shows "1.5x" rather than a comma
 		// decimal.
-		tboxMultiplayer.Text = multiplier.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
+		tboxMultiplier.Text = multiplier.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
 		// Convert.ToInt32 rounds half to even, so 2.5 points becomes 2.
 		intFinalPoints = Convert.ToInt32(intFinalPoints * multiplier, System.Globalization.CultureInfo.InvariantCulture);
 

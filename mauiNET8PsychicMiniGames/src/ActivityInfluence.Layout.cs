@@ -627,15 +627,15 @@ public partial class ActivityInfluence : ContentPage
         tboxPerfect.TextColor = Color.FromArgb("#272F44");
         bonusGrid.Children.Add(tboxPerfect);
 
-        tboxMultiplayer = new Label();
-        tboxMultiplayer.Text = "1x";
-        Grid.SetRow(tboxMultiplayer, 4);
-        tboxMultiplayer.HorizontalTextAlignment = TextAlignment.Center;
-        tboxMultiplayer.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
-        Grid.SetColumn(tboxMultiplayer, 2);
-        tboxMultiplayer.FontSize = 16;
-        tboxMultiplayer.TextColor = Color.FromArgb("#272F44");
-        bonusGrid.Children.Add(tboxMultiplayer);
+        tboxMultiplier = new Label();
+        tboxMultiplier.Text = "1x";
+        Grid.SetRow(tboxMultiplier, 4);
+        tboxMultiplier.HorizontalTextAlignment = TextAlignment.Center;
+        tboxMultiplier.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
+        Grid.SetColumn(tboxMultiplier, 2);
+        tboxMultiplier.FontSize = 16;
+        tboxMultiplier.TextColor = Color.FromArgb("#272F44");
+        bonusGrid.Children.Add(tboxMultiplier);
         popupCardGrid.Children.Add(bonusGrid);
 
         layoutRewarded = new Border();

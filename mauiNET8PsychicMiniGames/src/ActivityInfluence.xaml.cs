@@ -70,7 +70,7 @@ public partial class ActivityInfluence : ContentPage
 	private Label tboxHits;
 	private Label tboxBTO;
 	private Label tboxPerfect;
-	private Label tboxMultiplayer;
+	private Label tboxMultiplier;
 	private Border layoutRewarded;
 	private Label tboxVideoBonus;
 	private ImageButton btnPlayRewarded;

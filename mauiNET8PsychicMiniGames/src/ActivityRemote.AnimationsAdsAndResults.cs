@@ -540,7 +540,7 @@ public partial class ActivityRemote : ContentPage
             intMultiplier *= 2;
         }
 
-        tboxMultiplayer.Text = intMultiplier.ToString(CultureInfo.InvariantCulture) + "x";
+        tboxMultiplier.Text = intMultiplier.ToString(CultureInfo.InvariantCulture) + "x";
         // Example: score 4 gives 50 + 200 + 100 = 350; with a multiplier of 1.5 on a double points
         // day with Abundance active, 1.5 × 2 × 2 = 6, so 2100 points. Convert.ToInt32 rounds
         // halves to even.

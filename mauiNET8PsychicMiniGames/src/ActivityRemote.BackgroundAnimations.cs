@@ -31,7 +31,7 @@ public partial class ActivityRemote : ContentPage
             await imgSmoke.FadeTo(0.40, 10000);
             await imgSmoke.FadeTo(0.1, 10000);
 
-            // Smoke with warmp to center - going right to center
+            // Smoke with warp to center - going right to center
 
             imgSmoke.TranslateTo(0, 0, 40000);
 

@@ -490,9 +490,9 @@ public partial class ActivityRemote : ContentPage
                 string strPrice = await purchaser.PurchaseGetPrice("pmg_single_charm");
 
                 string strTitle = "Acquire Charm";
-                string strMessege = "You are out of Time-Turner charms. Would you like to purchase one for " + strPrice + "?";
+                string strMessage = "You are out of Time-Turner charms. Would you like to purchase one for " + strPrice + "?";
 
-                CustomPopup popup = new CustomPopup(this, strTitle, strMessege, "Confirm", "Cancel", "");
+                CustomPopup popup = new CustomPopup(this, strTitle, strMessage, "Confirm", "Cancel", "");
 
                 popup.ButtonPositiveClicked += async delegate
                 {

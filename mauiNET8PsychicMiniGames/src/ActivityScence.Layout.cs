@@ -466,8 +466,8 @@ public partial class ActivityScence : ContentPage
         statsGrid.Add(tboxBTO, 2, 2);
         tboxPerfect = CreateStatValue("-");
         statsGrid.Add(tboxPerfect, 2, 3);
-        tboxMultiplayer = CreateStatValue("1x");
-        statsGrid.Add(tboxMultiplayer, 2, 4);
+        tboxMultiplier = CreateStatValue("1x");
+        statsGrid.Add(tboxMultiplier, 2, 4);
 
         popupContentGrid.Add(statsGrid, 0, 2);
 

@@ -72,7 +72,7 @@ public partial class ActivityScence : ContentPage
     private Label tboxHits;
     private Label tboxBTO;
     private Label tboxPerfect;
-    private Label tboxMultiplayer;
+    private Label tboxMultiplier;
     private ImageButton btnPlayRewarded;
     private Grid layoutPopupButtons;
     private ImageButton btnReplay;
@@ -238,7 +238,7 @@ public partial class ActivityScence : ContentPage
         // Increments the round before showing it, so ResetGame sets the round to 0 and this call
         // makes it round 1.
         intRounds++;
-        tboxRound.Text = "Round " + (intRounds).ToString() + " of 12";
+        tboxRound.Text = "Round " + intRounds.ToString() + " of 12";
         Random rand = new Random();
         int[] array = new int[5] { 1, 2, 3, 4, 5 };
         // Shuffles the five food groups and uses only the first four, so the four orbs always come
@@ -434,15 +434,15 @@ public partial class ActivityScence : ContentPage
 
         // The multipliers stack. A base of 1 with a double points day and Double Up gives 4x, so
         // 500 points become 2000.
-        double multiplayer = GlobalVariables.dblMultiplier;
-        if (GlobalVariables.boolDoublePointsDay) { multiplayer *= 2; }
+        double multiplier = GlobalVariables.dblMultiplier;
+        if (GlobalVariables.boolDoublePointsDay) { multiplier *= 2; }
 
-        if (boolDoubleUp) { multiplayer *= 2; }
-        tboxMultiplayer.Text = multiplayer.ToString(CultureInfo.InvariantCulture) + "x";
+        if (boolDoubleUp) { multiplier *= 2; }
+        tboxMultiplier.Text = multiplier.ToString(CultureInfo.InvariantCulture) + "x";
 
         // Convert.ToInt32 rounds a double to the nearest whole number and sends halves to the even
         // number, for example 2.5 to 2 and 3.5 to 4.
-        finalPoints = Convert.ToInt32(finalPoints * multiplayer, CultureInfo.InvariantCulture);
+        finalPoints = Convert.ToInt32(finalPoints * multiplier, CultureInfo.InvariantCulture);
 
         System.Console.WriteLine("Setting final points...");
         tboxFinalPoints.Text = "TOTAL POINTS:   " + finalPoints.ToString(CultureInfo.InvariantCulture);
@@ -581,7 +581,7 @@ public partial class ActivityScence : ContentPage
                 // Moves the counter back one round so the next shuffle, which increments it, plays
                 // the same round number again.
                 intRounds--;
-                tboxRound.Text = "Round " + (intRounds).ToString() + " of 12";
+                tboxRound.Text = "Round " + intRounds.ToString() + " of 12";
 
                 // When the rewound round had been split, a new split is set up again without using
                 // a Guidance charm.

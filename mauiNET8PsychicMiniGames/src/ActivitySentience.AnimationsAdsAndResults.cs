@@ -745,7 +745,7 @@ public partial class ActivitySentience : ContentPage
         // Worked example: a score of 10 gives 50 + 500 + (10 - 2) * 100 = 1350. A perfect 15 gives
         // 50 + 750 + 1300 + 500 = 2600. With a base multiplier of 1, double-points day and an
         // Abundance charm, 2600 * 4 = 10400.
-        int TB = 50 + (50 * intScore);
+        int totalPoints = 50 + (50 * intScore);
         tboxGameBonus.Text = "+50";
         tboxHits.Text = "+" + (50 * intScore).ToString();
 
@@ -754,14 +754,14 @@ public partial class ActivitySentience : ContentPage
             boolBonusRound = true;
 
             tboxBTO.Text = "+" + ((intScore - 2) * 100).ToString();
-            TB = TB + ((intScore - 2) * 100);
+            totalPoints = totalPoints + ((intScore - 2) * 100);
         }
         else { tboxBTO.Text = "-"; }
 
         if (intScore == 15)
         {
             tboxPerfect.Text = "+500";
-            TB = TB + 500;
+            totalPoints = totalPoints + 500;
         }
         else { tboxPerfect.Text = "-"; }
 
@@ -773,29 +773,29 @@ public partial class ActivitySentience : ContentPage
         if (boolDoubleUp == true)
             { m = m * 2; }
 
-        tboxMultiplayer.Text = m.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
+        tboxMultiplier.Text = m.ToString(System.Globalization.CultureInfo.InvariantCulture) + "x";
 
         // Convert.ToInt32 rounds to the nearest even integer at .5, so a fractional multiplier can
         // round the total either way.
-        TB = Convert.ToInt32(TB * m, System.Globalization.CultureInfo.InvariantCulture);
+        totalPoints = Convert.ToInt32(totalPoints * m, System.Globalization.CultureInfo.InvariantCulture);
         Console.WriteLine("Setting final points...");
 
-        tboxFinalPoints.Text = "TOTAL POINTS:   " + TB.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        tboxFinalPoints.Text = "TOTAL POINTS:   " + totalPoints.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
         FadeInResult();
 
         PlaySound(GlobalVariables.FXReward);
 
         Console.WriteLine("Calling globalvariable.updatepoints...");
-       GlobalVariables.UpdatePoints(TB);
+       GlobalVariables.UpdatePoints(totalPoints);
 
 
         Console.WriteLine("Saving score data...");
-        SaveScoreData(intScore, TB);
+        SaveScoreData(intScore, totalPoints);
 
         // OnRewarded awards this same value again as the video bonus, so it has to be set before a
         // rewarded ad can be granted.
-        intFinalPoints = TB;
+        intFinalPoints = totalPoints;
 
         Console.WriteLine("Checking challenges...");
         GlobalVariables.CheckChallenges(boolBonusRound, DateTime.UtcNow);

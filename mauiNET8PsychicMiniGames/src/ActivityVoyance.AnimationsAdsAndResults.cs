@@ -321,17 +321,17 @@ public partial class ActivityVoyance : ContentPage
 
         Console.WriteLine("Setting multipliers...");
 
-        double dblMulitplier = GlobalVariables.dblMultiplier;
+        double dblMultiplier = GlobalVariables.dblMultiplier;
         // The double-points day and double-up doublings stack with the global multiplier. A base
         // of 1.5 with both active becomes 6x.
-        if (GlobalVariables.boolDoublePointsDay) { dblMulitplier = dblMulitplier * 2; }
-        if (boolDoubleUp) { dblMulitplier = dblMulitplier * 2; }
+        if (GlobalVariables.boolDoublePointsDay) { dblMultiplier = dblMultiplier * 2; }
+        if (boolDoubleUp) { dblMultiplier = dblMultiplier * 2; }
 
-        tboxMultiplayer.Text = dblMulitplier.ToString(CultureInfo.InvariantCulture) + "x";
+        tboxMultiplier.Text = dblMultiplier.ToString(CultureInfo.InvariantCulture) + "x";
         // Convert.ToInt32 rounds the double to the nearest integer, with halves going to even. For
         // example, 700 * 1.25 = 875 exactly, but a .5 result rounds to the even neighbour. A
         // product beyond int range throws OverflowException.
-        intFinalScore = Convert.ToInt32(intFinalScore * dblMulitplier, CultureInfo.InvariantCulture);
+        intFinalScore = Convert.ToInt32(intFinalScore * dblMultiplier, CultureInfo.InvariantCulture);
 
         Console.WriteLine("Setting final points...");
 

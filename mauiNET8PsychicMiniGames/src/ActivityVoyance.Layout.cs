@@ -638,7 +638,7 @@ public partial class ActivityVoyance : ContentPage
         Grid.SetColumn(tboxPerfect, 2);
         bonusTable.Add(tboxPerfect);
 
-        tboxMultiplayer = new Label
+        tboxMultiplier = new Label
         {
             Text = "1x",
             HorizontalTextAlignment = TextAlignment.Center,
@@ -646,9 +646,9 @@ public partial class ActivityVoyance : ContentPage
             FontSize = 16,
             TextColor = popupDark
         };
-        Grid.SetRow(tboxMultiplayer, 4);
-        Grid.SetColumn(tboxMultiplayer, 2);
-        bonusTable.Add(tboxMultiplayer);
+        Grid.SetRow(tboxMultiplier, 4);
+        Grid.SetColumn(tboxMultiplier, 2);
+        bonusTable.Add(tboxMultiplier);
 
         popupContent.Add(bonusTable);
 

@@ -73,7 +73,7 @@ public partial class ActivityVoyance : ContentPage
     private Label tboxHits;
     private Label tboxBTO;
     private Label tboxPerfect;
-    private Label tboxMultiplayer;
+    private Label tboxMultiplier;
     private Border layoutRewarded;
     private Label tboxVideoBonus;
     private ImageButton btnPlayRewarded;

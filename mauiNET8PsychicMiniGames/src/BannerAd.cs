@@ -5,7 +5,7 @@ namespace mauiNET8PsychicMiniGames
 	// The BannerAd View
 	public class BannerAd : ContentView
 	{
-		// Bindable properties defaid to allow setting the unit identifier in XAML
+		// Bindable properties defined to allow setting the unit identifier in XAML
 
 		/// <summary>
 		/// The Unit Identifier

@@ -40,12 +40,12 @@ public class BannerAdHandler : ViewHandler<BannerAd, AdView>
 		adView.AdSize = AdSize.GetCurrentOrientationAnchoredAdaptiveBannerAdSize(Context, -1);
 		adView.AdUnitId = "YOUR_AD_UNIT_ID";
 
-		AdRequest.Builder builder1 = new AdRequest.Builder();
+		AdRequest.Builder builder = new AdRequest.Builder();
 		MobileAds.RequestConfiguration = new RequestConfiguration.Builder()
 			.Build();
 
-		AdRequest adRequest1 = builder1.Build();
-		adView.LoadAd(adRequest1);
+		AdRequest adRequest = builder.Build();
+		adView.LoadAd(adRequest);
 
 		// The MAUI view is given a fixed 50 dp height, not the height of the adaptive size.
 		VirtualView.HeightRequest = GetSmartBannerHeightDp();

@@ -57,8 +57,8 @@ namespace mauiNET8PsychicMiniGames
             Task UpdateLeaderboardModeAsync();
             Task GetLowestLeaderboardScore(List<KeyValuePair<string, int>> list);
             Task GetLowestMonthlyLBScore(List<KeyValuePair<string, int>> list);
-            Task DepositHighScore(int intPoints, string intName, string uniqueID);
-            Task DepositMonthlyScore(int intPoints, string intName, string uniqueID, string dayPosted);
+            Task DepositHighScore(int intPoints, string strName, string uniqueID);
+            Task DepositMonthlyScore(int intPoints, string strName, string uniqueID, string dayPosted);
             Task CleanUpLeaderboard(int limit);
             Task<bool> SubmitDiagnosticReport(string report);
             Task<bool> ReportError(string method, string error);

@@ -646,7 +646,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                 string resultstring1 = "";
                 string resultstring2 = "";
                 listMonthlyLeaderboard = new List<string>();
-                string strDeliminator = "|";
+                string strDelimiter = "|";
 
                 DateTime now = DateTime.UtcNow;
 
@@ -692,7 +692,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                         var keyList = listMonthlyLeaderboard
                             .Select(n =>
                             {
-                                var nameAndScore = n.Split(strDeliminator);
+                                var nameAndScore = n.Split(strDelimiter);
                                 var scoreAndDaypost = nameAndScore[1].Split("~");
                                 int score = Convert.ToInt32(scoreAndDaypost[0]);
                                 return new KeyValuePair<string, int>(nameAndScore[0], score);
@@ -874,7 +874,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
             }
         }
 
-        public async Task DepositHighScore(int intPoints, string intName, string uniqueID)
+        public async Task DepositHighScore(int intPoints, string strName, string uniqueID)
         {
             try
             {
@@ -885,7 +885,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                         await FirebaseDatabase.GetInstance(FirebaseApp.Instance)
                         .GetReference("leaderboard")
                         .Child(uniqueID)
-                        .SetValueAsync(intName + "|" + intPoints.ToString());
+                        .SetValueAsync(strName + "|" + intPoints.ToString());
                     }
 
                 }
@@ -909,7 +909,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
             }
         }
 
-        public async Task DepositMonthlyScore(int intPoints, string intName, string uniqueID, string dayPosted)
+        public async Task DepositMonthlyScore(int intPoints, string strName, string uniqueID, string dayPosted)
         {
             try
             {
@@ -920,7 +920,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                         await FirebaseDatabase.GetInstance(FirebaseApp.Instance)
                             .GetReference("leaderboardMonthly")
                             .Child(uniqueID)
-                            .SetValueAsync(intName + "|" + intPoints.ToString() + "~" + dayPosted);
+                            .SetValueAsync(strName + "|" + intPoints.ToString() + "~" + dayPosted);
                     }
                 }
             }
@@ -1161,9 +1161,9 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
 
             if (_adInterstitial != null && isInterstitialLoaded)
             {
-                var lfscallback = new FSCallback();
-                _adInterstitial.FullScreenContentCallback = lfscallback;
-                lfscallback.AdClosed += delegate {
+                var fsCallback = new FSCallback();
+                _adInterstitial.FullScreenContentCallback = fsCallback;
+                fsCallback.AdClosed += delegate {
                     System.Console.WriteLine("Invoking adClosed from ShowInterstitial callback");
                     InterstitialAdClosed?.Invoke(this, true);
                     GlobalVariables.PlayBGMusic();
@@ -1198,9 +1198,9 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                     };
 
 
-                    var lfscallback = new FSCallback();
-                    _rewardedAd.FullScreenContentCallback = lfscallback;
-                    lfscallback.AdClosed += delegate
+                    var fsCallback = new FSCallback();
+                    _rewardedAd.FullScreenContentCallback = fsCallback;
+                    fsCallback.AdClosed += delegate
                     {
                         _rewardedAd = null;
                     };

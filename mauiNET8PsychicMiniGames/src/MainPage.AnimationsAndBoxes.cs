@@ -240,7 +240,7 @@ public partial class MainPage : ContentPage
             {
                 // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName;
                 // a null Text, from an entry never typed in, counts as blank.
-                GlobalVariables.SaveName((EditTextEnterName.Text ?? "").ToString());
+                GlobalVariables.SaveName(EditTextEnterName.Text ?? "");
                 boolButtonsEnabled = true; // enable buttons again
                 EditTextEnterName.Unfocus();
             }

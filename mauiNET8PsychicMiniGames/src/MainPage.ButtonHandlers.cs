@@ -838,7 +838,7 @@ namespace mauiNET8PsychicMiniGames
         }
 
         //Bonuses
-        private void BtnBuyFoodbacnk_Clicked(object sender, EventArgs e)
+        private void BtnBuyFoodbank_Clicked(object sender, EventArgs e)
         {
             PlaySound(GlobalVariables.mediaButtonClick, 0.2f);
             // The charity costs are 200000, 150000, 150000 and 50000 points, for indices 0 to 3.
@@ -851,7 +851,7 @@ namespace mauiNET8PsychicMiniGames
             RedeemCharity(150000, 1, "plant a tree");
         }
 
-        private void BtnBuyOffest_Clicked(object sender, EventArgs e)
+        private void BtnBuyOffset_Clicked(object sender, EventArgs e)
         {
             PlaySound(GlobalVariables.mediaButtonClick, 0.2f);
             RedeemCharity(150000, 2, "offset 100kg/220lbs of carbon");

@@ -25,7 +25,7 @@ namespace mauiNET8PsychicMiniGames
             {
                 // SaveName validates the name (blank becomes "Anonymous") and keeps it in strName.
                 // A null Text, from an entry never typed in, counts as blank.
-                GlobalVariables.SaveName((page.EditTextEnterName.Text ?? "").ToString());
+                GlobalVariables.SaveName(page.EditTextEnterName.Text ?? "");
                 page.EditTextEnterName.Unfocus();
                 page.layoutGetName.IsVisible = false;
                 page.boolButtonsEnabled = true;
@@ -100,7 +100,7 @@ namespace mauiNET8PsychicMiniGames
         /// Never returns; each pass takes about 120 s (eight 15 s fades) and is polled once per
         /// second while paused.
         /// </summary>
-        async void ataStarterMove()
+        async void StarsDriftAnimation()
         {
             imgStars.Opacity = 1.0;
             while (true)
@@ -161,7 +161,7 @@ namespace mauiNET8PsychicMiniGames
         /// Same pattern as the stars: eight 10 s fades, about 80 s per pass, with each 40 s slide
         /// covering four fades.
         /// </summary>
-        async void ataSmokeMove()
+        async void SmokeDriftAnimation()
         {
             imgSmoke.Opacity = 0.1;
             while (true)

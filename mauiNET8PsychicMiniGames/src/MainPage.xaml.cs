@@ -39,8 +39,8 @@ public partial class MainPage : ContentPage
 		SetAdActions();
 		CheckOffers();
 
-		ataStarterMove();
-		ataSmokeMove();
+		StarsDriftAnimation();
+		SmokeDriftAnimation();
 	}
 
 	/// <summary>

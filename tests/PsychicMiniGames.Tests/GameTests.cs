@@ -156,7 +156,7 @@ public class GameTests
 
         screen = TestApp.PlayToResult(game.Targets);
         int points = game.Points(TestApp.NumberAfter(screen, "tboxFinalScore Label \"FINAL SCORE:"), 2);
-        Assert.Contains("tboxMultiplayer Label \"2x\"", screen);
+        Assert.Contains("tboxMultiplier Label \"2x\"", screen);
         Assert.Contains("tboxFinalPoints Label \"TOTAL POINTS:   " + points + "\"", screen);
 
         // The rewarded video adds the points once more.
