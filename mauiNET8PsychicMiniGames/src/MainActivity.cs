@@ -68,7 +68,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
 
         public void DeleteEntireLibrary(string library)
         {
-            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, 0)?.Edit();
+            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, FileCreationMode.Private)?.Edit();
             editor?.Clear();
             editor?.Commit();
 
@@ -76,24 +76,24 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
 
         public void DeleteEntry(string library, string key)
         {
-            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, 0)?.Edit();
+            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, FileCreationMode.Private)?.Edit();
             editor?.Remove(key);
             editor?.Commit();
         }
 
         public bool GetBoolean(string library, string key, bool defaultValue)
         {
-            return Application.Context.GetSharedPreferences(library, 0).GetBoolean(key, defaultValue);
+            return Application.Context.GetSharedPreferences(library, FileCreationMode.Private).GetBoolean(key, defaultValue);
         }
 
         public int GetInt(string library, string key, int defaultValue)
         {
-            return Application.Context.GetSharedPreferences(library, 0).GetInt(key, defaultValue);
+            return Application.Context.GetSharedPreferences(library, FileCreationMode.Private).GetInt(key, defaultValue);
         }
 
         public string GetString(string library, string key, string defaultValue)
         {
-            return Application.Context.GetSharedPreferences(library, 0).GetString(key, defaultValue);
+            return Application.Context.GetSharedPreferences(library, FileCreationMode.Private).GetString(key, defaultValue);
         }
 
         public void LoadSounds()
@@ -197,19 +197,19 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
 
         public void SaveBool(string library, string key, bool value)
         {
-            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, 0).Edit();
+            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, FileCreationMode.Private).Edit();
             editor?.PutBoolean(key, value);
             editor?.Commit();
         }
         public void SaveInt(string library, string key, int value)
         {
-            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, 0).Edit();
+            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, FileCreationMode.Private).Edit();
             editor?.PutInt(key, value);
             editor?.Commit();
         }
         public void SaveString(string library, string key, string value)
         {
-            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, 0).Edit();
+            ISharedPreferencesEditor? editor = Application.Context.GetSharedPreferences(library, FileCreationMode.Private).Edit();
             editor?.PutString(key, value);
             editor?.Commit();
         }
@@ -421,7 +421,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
 
         private void SaveBonuses()
         {
-            ISharedPreferencesEditor? prefEditor = Application.Context.GetSharedPreferences("Challenges", 0)?.Edit();
+            ISharedPreferencesEditor? prefEditor = Application.Context.GetSharedPreferences("Challenges", FileCreationMode.Private)?.Edit();
             prefEditor?.PutBoolean("BonusRR1000", GlobalVariables.boolBO_RR);
             prefEditor?.PutBoolean("BonusInsta", GlobalVariables.boolBO_Social);
             prefEditor?.PutBoolean("BonusYouTube", GlobalVariables.boolBO_YT);
@@ -1403,7 +1403,7 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
             if (grantResults.Length == 1)
             {
                 //garbage data returns two bad results - only care about single results
-                ISharedPreferencesEditor? editor = Android.App.Application.Context.GetSharedPreferences("Options", 0)?.Edit();
+                ISharedPreferencesEditor? editor = Android.App.Application.Context.GetSharedPreferences("Options", FileCreationMode.Private)?.Edit();
                 editor?.PutBoolean("AskNotifications", true);
                 editor?.Commit();
             }
