@@ -526,25 +526,25 @@ public partial class ActivityRemote : ContentPage
             tboxPerfect.Text = "-";
         }
 
-        double intMultiplier = GlobalVariables.dblMultiplier;
+        double dblMultiplier = GlobalVariables.dblMultiplier;
 
         // The multipliers compound: a double points day and the Abundance charm each double the
         // stored multiplier.
         if (GlobalVariables.boolDoublePointsDay)
         {
-            intMultiplier *= 2;
+            dblMultiplier *= 2;
         }
 
         if (boolDoubleUp)
         {
-            intMultiplier *= 2;
+            dblMultiplier *= 2;
         }
 
-        tboxMultiplier.Text = intMultiplier.ToString(CultureInfo.InvariantCulture) + "x";
+        tboxMultiplier.Text = dblMultiplier.ToString(CultureInfo.InvariantCulture) + "x";
         // Example: score 4 gives 50 + 200 + 100 = 350; with a multiplier of 1.5 on a double points
         // day with Abundance active, 1.5 × 2 × 2 = 6, so 2100 points. Convert.ToInt32 rounds
         // halves to even.
-        intTotalPoints = Convert.ToInt32(intTotalPoints * intMultiplier, CultureInfo.InvariantCulture);
+        intTotalPoints = Convert.ToInt32(intTotalPoints * dblMultiplier, CultureInfo.InvariantCulture);
         Console.WriteLine("Setting final points...");
         tboxFinalPoints.Text = "TOTAL POINTS:   " + intTotalPoints.ToString(CultureInfo.InvariantCulture);
 

@@ -25,10 +25,10 @@ public partial class ActivityRemote : ContentPage
     int intRounds = 1;
     bool boolIsInitialised = false;
     int intFinalPoints = 0;
-    ImageSource[] intLocations = { ImageSource.FromFile("location0.png"), ImageSource.FromFile("location1.png"), ImageSource.FromFile("location2.png"),
+    ImageSource[] locationImages = { ImageSource.FromFile("location0.png"), ImageSource.FromFile("location1.png"), ImageSource.FromFile("location2.png"),
         ImageSource.FromFile("location3.png"), ImageSource.FromFile("location4.png"), ImageSource.FromFile("location5.png"),
         ImageSource.FromFile("location6.png"), ImageSource.FromFile("location7.png"), ImageSource.FromFile("location8.png"), ImageSource.FromFile("location9.png")};
-    GridLength intGrid5BaseHeight = 0, intGrid1BaseHeight = 0;
+    GridLength choicesRowHeight = 0, inputRowHeight = 0;
     bool boolRewardGiven = false, boolLeaving = false;
 
     private Dependencies.ISharedDataService sharedDataService = GlobalVariables.sharedDataService;
@@ -84,8 +84,8 @@ public partial class ActivityRemote : ContentPage
 
             // Design heights are read before row 3 is collapsed, because the collapse would
             // overwrite the value to be restored later.
-            intGrid5BaseHeight = gridRemoteBase.RowDefinitions[3].Height;
-            intGrid1BaseHeight = layoutBase.RowDefinitions[2].Height;
+            choicesRowHeight = gridRemoteBase.RowDefinitions[3].Height;
+            inputRowHeight = layoutBase.RowDefinitions[2].Height;
 
             gridRemoteBase.RowDefinitions[3].Height = new GridLength(0);
 
@@ -153,7 +153,7 @@ public partial class ActivityRemote : ContentPage
             imgLocation1.Opacity = imgLocation2.Opacity = imgLocation3.Opacity = 0;
             // Swaps row heights saved in the constructor: the choices row gets its design height
             // and the text row collapses to zero.
-            gridRemoteBase.RowDefinitions[3].Height = intGrid5BaseHeight;
+            gridRemoteBase.RowDefinitions[3].Height = choicesRowHeight;
             layoutBase.RowDefinitions[2].Height = 0;
             layoutChoices.IsVisible = true;
             SlideInImageButton(imgLocation1, 0, false);
@@ -254,7 +254,7 @@ public partial class ActivityRemote : ContentPage
         intAnswer = r.Next(1, 4);
         // Three of the ten images are shown, and intAnswer is drawn on its own, so the correct
         // slot is one of the three regardless of which images land where.
-        ImageSource[] shuffled = intLocations.OrderBy(x => r.Next()).ToArray();
+        ImageSource[] shuffled = locationImages.OrderBy(x => r.Next()).ToArray();
         imgLocation1.Source = shuffled[0];
         imgLocation2.Source = shuffled[1];
         imgLocation3.Source = shuffled[2];
@@ -305,21 +305,21 @@ public partial class ActivityRemote : ContentPage
             else
             {
                 // On a miss the correct image gets the attention animation, not the player's pick.
-                ImageButton intImageChoice = imgLocation1;
+                ImageButton imgChoice = imgLocation1;
                 if (intAnswer == 1)
                 {
-                    intImageChoice = imgLocation1;
+                    imgChoice = imgLocation1;
                 }
                 if (intAnswer == 2)
                 {
-                    intImageChoice = imgLocation2;
+                    imgChoice = imgLocation2;
                 }
                 if (intAnswer == 3)
                 {
-                    intImageChoice = imgLocation3;
+                    imgChoice = imgLocation3;
                 }
 
-                AttentionAnimation(intImageChoice);
+                AttentionAnimation(imgChoice);
                 boolLastRoundWasHit = false;
             }
             // The charm lasts a single guess; boolLastRoundWasSplit lets a later Time-Turner
@@ -378,7 +378,7 @@ public partial class ActivityRemote : ContentPage
             // Collapses the choices row and restores the input row, reversing the layout swap made
             // when the player continues to the images.
             gridRemoteBase.RowDefinitions[3].Height = new GridLength(0);
-            layoutBase.RowDefinitions[2].Height = intGrid1BaseHeight;
+            layoutBase.RowDefinitions[2].Height = inputRowHeight;
             imgLocation1.IsEnabled = imgLocation2.IsEnabled = imgLocation3.IsEnabled = true;
             CheckCharmCount();
             imgLocation1.Opacity = imgLocation2.Opacity = imgLocation3.Opacity = 1;

@@ -16,8 +16,8 @@ public partial class ActivityScence : ContentPage
     bool bool5050; //Checks if Hint of any kind is active
     bool boolDoubleUp; //Checks if the Double Up Charm is part of final score calculation
     bool boolLastRoundWasSplit; //Checks if the previous round was a split due to hint
-    ImageSource[] intOrbResources = new ImageSource[4]; //Array to save the orb stars
-    ImageSource intWinningRes; //Saves the correct orb resource
+    ImageSource[] orbImages = new ImageSource[4]; //Array to save the orb stars
+    ImageSource winningImage; //Saves the correct orb resource
     int intFinalPoints; //Saves total points earned
     bool boolRewardGiven;
     bool boolLeaving = false;
@@ -245,20 +245,20 @@ public partial class ActivityScence : ContentPage
         // from different groups and one group is left out each round.
         array = array.OrderBy(x => rand.Next()).ToArray();
         //Orb set up
-        intOrbResources[0] = FetchImage(array[0], rand.Next(1, 4));
-        intOrbResources[1] = FetchImage(array[1], rand.Next(1, 4));
-        intOrbResources[2] = FetchImage(array[2], rand.Next(1, 4));
-        intOrbResources[3] = FetchImage(array[3], rand.Next(1, 4));
+        orbImages[0] = FetchImage(array[0], rand.Next(1, 4));
+        orbImages[1] = FetchImage(array[1], rand.Next(1, 4));
+        orbImages[2] = FetchImage(array[2], rand.Next(1, 4));
+        orbImages[3] = FetchImage(array[3], rand.Next(1, 4));
 
 
-        imgTop.Source = intOrbResources[0];
-        imgLeft.Source = intOrbResources[1];
-        imgRight.Source = intOrbResources[2];
-        imgBottom.Source = intOrbResources[3];
+        imgTop.Source = orbImages[0];
+        imgLeft.Source = orbImages[1];
+        imgRight.Source = orbImages[2];
+        imgBottom.Source = orbImages[3];
 
         // Next(0, 4) returns 0 to 3, one index per orb: top, left, right, bottom.
         intAnswer = rand.Next(0, 4);
-        intWinningRes = intOrbResources[intAnswer];
+        winningImage = orbImages[intAnswer];
         ButtonsInAnimation();
     }
     ImageSource FetchImage(int foodgroup, int imageNumber)
@@ -364,9 +364,9 @@ public partial class ActivityScence : ContentPage
                 // the two split cards, chosen when the player taps.
                 if (randomNumber == 0) { intAnswer = intSplitCard1 - 1; }
                 else { intAnswer = intSplitCard2 - 1; }
-                intWinningRes = intOrbResources[intAnswer];
+                winningImage = orbImages[intAnswer];
             }
-            imgResult.Source = intWinningRes;
+            imgResult.Source = winningImage;
 
             if (bool5050)
             {

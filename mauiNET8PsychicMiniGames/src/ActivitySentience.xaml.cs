@@ -249,14 +249,14 @@ public partial class ActivitySentience : ContentPage
             }
             else
             {
-                float intLength = 0;
+                float beamLength = 0;
                 // Beam length rises with the chakra index, from 0.15 at index 1 to 1.0 at index 6.
-                if (intResult == 1) { intLength = 0.15f; }
-                if (intResult == 2) { intLength = 0.32f; }
-                if (intResult == 3) { intLength = 0.50f; }
-                if (intResult == 4) { intLength = 0.65f; }
-                if (intResult == 5) { intLength = 0.80f; }
-                if (intResult == 6) { intLength = 1.0f; }
+                if (intResult == 1) { beamLength = 0.15f; }
+                if (intResult == 2) { beamLength = 0.32f; }
+                if (intResult == 3) { beamLength = 0.50f; }
+                if (intResult == 4) { beamLength = 0.65f; }
+                if (intResult == 5) { beamLength = 0.80f; }
+                if (intResult == 6) { beamLength = 1.0f; }
 
 
                 // Spirals are shown only up to the one below the lit centre, so a miss on index 0
@@ -266,7 +266,7 @@ public partial class ActivitySentience : ContentPage
                 boolLastRoundWasHit = false;
                 // Beam duration grows with the target's height, 200 ms per step. Index 0 gives 200
                 // ms and index 6 gives 1400 ms. Index 0 keeps length 0.
-                BeamStretchAnimation(false, getBlock(intResult), intLength, Convert.ToUInt32(200 * (intResult + 1)));
+                BeamStretchAnimation(false, getBlock(intResult), beamLength, Convert.ToUInt32(200 * (intResult + 1)));
             }
 
 

@@ -495,14 +495,14 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                 FirebaseDatabase db = FirebaseDatabase.GetInstance(FirebaseApp.Instance);
                 DatabaseReference offersRef = db.GetReference("Offers");
 
-                string intResultDouble = (await GetFirebaseSnapshot(offersRef.Child("double")))?
+                string strResultDouble = (await GetFirebaseSnapshot(offersRef.Child("double")))?
                     .GetValue(true)?
                     .ToString() ?? string.Empty;
 
-                GlobalVariables.Log("Double Offer result: " + intResultDouble);
-                if (!string.IsNullOrEmpty(intResultDouble))
+                GlobalVariables.Log("Double Offer result: " + strResultDouble);
+                if (!string.IsNullOrEmpty(strResultDouble))
                 {
-                    DateTime then = DateTime.ParseExact(intResultDouble, "yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+                    DateTime then = DateTime.ParseExact(strResultDouble, "yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
                     GlobalVariables.Log("Offer THEN: " + then.ToString());
                     TimeSpan ts = now.Subtract(then);
@@ -518,14 +518,14 @@ public class MainActivity : MauiAppCompatActivity, Com.Google.Android.Gms.Ads.In
                     }
                 }
 
-                string intResultDiscount = (await GetFirebaseSnapshot(offersRef.Child("discount")))?
+                string strResultDiscount = (await GetFirebaseSnapshot(offersRef.Child("discount")))?
                     .GetValue(true)?
                     .ToString() ?? string.Empty;
 
-                GlobalVariables.Log("Discount Offer result: " + intResultDiscount);
-                if (!string.IsNullOrEmpty(intResultDiscount))
+                GlobalVariables.Log("Discount Offer result: " + strResultDiscount);
+                if (!string.IsNullOrEmpty(strResultDiscount))
                 {
-                    DateTime then = DateTime.ParseExact(intResultDiscount, "yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
+                    DateTime then = DateTime.ParseExact(strResultDiscount, "yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture);
 
                     GlobalVariables.Log("Offer THEN: " + then.ToString());
                     TimeSpan ts = now.Subtract(then);
