@@ -22,7 +22,7 @@ public partial class ActivityScence : ContentPage
         Title = "ActivityScence";
 
         #region Base layout and background
-        LayoutBaseVoyance = new AbsoluteLayout
+        LayoutBaseScence = new AbsoluteLayout
         {
             BackgroundColor = Colors.Black,
             VerticalOptions = LayoutOptions.FillAndExpand,
@@ -41,7 +41,7 @@ public partial class ActivityScence : ContentPage
         };
         AbsoluteLayout.SetLayoutFlags(imgStars, AbsoluteLayoutFlags.SizeProportional);
         AbsoluteLayout.SetLayoutBounds(imgStars, new Rect(0, 0, 2, 1));
-        LayoutBaseVoyance.Children.Add(imgStars);
+        LayoutBaseScence.Children.Add(imgStars);
 
         imgSmoke = new Image
         {
@@ -53,7 +53,7 @@ public partial class ActivityScence : ContentPage
         };
         AbsoluteLayout.SetLayoutFlags(imgSmoke, AbsoluteLayoutFlags.SizeProportional);
         AbsoluteLayout.SetLayoutBounds(imgSmoke, new Rect(0, 0, 2.4, 1));
-        LayoutBaseVoyance.Children.Add(imgSmoke);
+        LayoutBaseScence.Children.Add(imgSmoke);
         #endregion
 
         #region Game screen
@@ -207,7 +207,7 @@ public partial class ActivityScence : ContentPage
         };
         layoutBase.Add(tboxScore, 0, 5);
 
-        LayoutBaseVoyance.Children.Add(layoutBase);
+        LayoutBaseScence.Children.Add(layoutBase);
 
         btnBack = new ImageButton
         {
@@ -219,7 +219,7 @@ public partial class ActivityScence : ContentPage
             Opacity = 0.8
         };
         btnBack.Clicked += BtnBack_Clicked;
-        LayoutBaseVoyance.Children.Add(btnBack);
+        LayoutBaseScence.Children.Add(btnBack);
         #endregion
 
         #region Charms
@@ -308,7 +308,7 @@ public partial class ActivityScence : ContentPage
         charmsGrid.Add(tboxCharmCount3, 0, 2);
 
         layoutCharms.Content = charmsGrid;
-        LayoutBaseVoyance.Children.Add(layoutCharms);
+        LayoutBaseScence.Children.Add(layoutCharms);
         #endregion
 
         #region Game over popup
@@ -576,9 +576,9 @@ public partial class ActivityScence : ContentPage
         popupOuterGrid.Add(popupPanel, 0, 0);
         layoutPopupSub.Content = popupOuterGrid;
         layoutPopup.Add(layoutPopupSub, 0, 1);
-        LayoutBaseVoyance.Children.Add(layoutPopup);
+        LayoutBaseScence.Children.Add(layoutPopup);
         #endregion
 
-        Content = LayoutBaseVoyance;
+        Content = LayoutBaseScence;
     }
 }

@@ -27,7 +27,7 @@ public partial class ActivityScence : ContentPage
     ISharedAdService sharedAdService = GlobalVariables.sharedAdService;
     ISharedFirebaseService sharedFirebaseService = GlobalVariables.sharedFirebaseService;
     // Views created by InitializeComponent
-    private AbsoluteLayout LayoutBaseVoyance;
+    private AbsoluteLayout LayoutBaseScence;
     private Image imgStars;
     private Image imgSmoke;
     private Grid layoutBase;
