@@ -73,15 +73,30 @@ public static class TestApp
             }
         }
         // Each step waits for the menus' 500 ms fades, as a player would before pressing back.
-        Phone.Wait(600);
+        WaitForMenuFades();
         for (int i = 0; i < 6 && (!Phone.Show().Contains("Button \"Intuition Points\"") || Phone.Show().Contains("btnBack Button")); i++)
         {
             Phone.Back();
-            Phone.Wait(700);
+            WaitForMenuFades();
         }
         string screen = Phone.Show();
         Assert.True(screen.Contains("Button \"Intuition Points\""), screen);
         return screen;
+    }
+
+    static readonly string[] menus = { "layoutCentralLayout", "layoutIntuitionPoints", "layoutOptions", "layoutLeaderboards", "layoutStore", "layoutChallenges", "layoutBonus", "layoutGameSelection" };
+
+    /// <summary>
+    /// Waits until the home page's menus end their fades, however long a busy UI thread makes them:
+    /// a menu's fade-out that a fade-in cuts short still hides the menu when it ends.
+    /// </summary>
+    static void WaitForMenuFades()
+    {
+        Phone.Wait(600);
+        for (int i = 0; i < 50 && Ui(() => menus.Any(menu => Field<VisualElement>(Home, menu).AnimationIsRunning("FadeTo"))); i++)
+        {
+            Phone.Wait(100);
+        }
     }
 
     /// <summary>Runs a method of the home page that no visible control reaches, on the UI thread.</summary>
