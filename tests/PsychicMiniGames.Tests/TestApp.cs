@@ -93,7 +93,7 @@ public static class TestApp
     static void WaitForMenuFades()
     {
         Phone.Wait(600);
-        for (int i = 0; i < 50 && Ui(() => menus.Any(menu => Field<VisualElement>(Home, menu).AnimationIsRunning("FadeTo"))); i++)
+        for (int i = 0; i < 50 && Ui(() => menus.Any(menu => Field<VisualElement>(Home, menu).AnimationIsRunning("FadeToAsync"))); i++)
         {
             Phone.Wait(100);
         }
